@@ -1,0 +1,18 @@
+using mercApp.models.types;
+
+namespace mercApp.core.serverEvent {
+    public class AchievementEvent : IServerEvent
+    {
+        public Achievement achievement;
+
+        public delegate void OnAchievementEventDelegate(AchievementEvent e);
+
+        public static event OnAchievementEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null)
+                On(this);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace mercApp.core.serverEvent {
+    public class GroupWarAssignmentFailedEvent : IServerEvent
+    {
+        public delegate void OnGroupWarAssignmentFailedEventDelegate(GroupWarAssignmentFailedEvent e);
+
+        public static event OnGroupWarAssignmentFailedEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null)
+                On(this);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace mercApp.core.serverEvent {
+    public class HalloweenTokenEvent : IServerEvent
+    {
+        public int halloweenBat;
+        public int halloweenPumpkin;
+        public int halloweenSpider;
+
+        public delegate void OnHalloweenTokenEventDelegate(HalloweenTokenEvent e);
+
+        public static event OnHalloweenTokenEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null) On(this);
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+using scene;
+using scene.transitions;
+using scene.audio;
+
+using mercApp.models;
+using mercApp.core;
+using battle;
+using mercApp.core.actions;
+using System.Linq;
+using mercApp.models.profiles;
+using mercApp.town;
+
+
+namespace prefabs.specialEvents {
+    /// <summary>
+    /// Details for the Easter boss sector: troops, liberation progress and loot, with a
+    /// start-battle action.
+    /// </summary>
+    public class EasterBossDetailsPage : Page {
+        public ResourceEntity money;
+
+        public Button btnStartBattle;
+        public Text txtUnitNum;
+        public Slider progress;
+        public Text progressText;
+
+        private Map.BossSector _sector;
+
+        public void SetData(Map.BossSector sector)
+        {
+            _sector = sector;   
+        }
+
+        void OnEnable()
+        {
+            Map.Changed += OnMapChanged;
+        }
+
+        void OnDisable()
+        {
+            Map.Changed -= OnMapChanged;
+        }
+
+        public void OnMapChanged() {
+            // The sector is always re-read from the map, overriding the one passed to SetData.
+            _sector = Models.map.GetEasterBossSector();
+            // A missing sector means it was already liberated, so the player is told and the page
+            // closes.
+            if (_sector == null) {
+                Dialog.Ok(
+                    Models.i18n.Get("error"), 
+                    Models.i18n.Get("easterMap.alreadyLiberated")
+                );
+
+                Close();
+                return;
+            }
+
+            // A running battle opens its playback instead of refreshing the details.
+            if (_sector.IsBattleActive()) {
+                scene.Controllers.battle.ShowBattlePlay(_sector.GetActiveBattle().battleID);
+                return;
+            }
+
+            txtUnitNum.text = _sector.units.Values.Sum().ToString("N0");
+            // The state is used both as the slider value and as a percent label, so it is expected
+            // on a 0 to 100 scale.
+            progress.value = _sector.state;
+            progressText.text = _sector.state + "%";
+
+            Ware loot = _sector.GetSectorLoot();
+            money.SetValue(loot.money, true);
+        }
+
+        public void OnStartBattleClick()
+        {
+            Sound.BUTTON.Play();
+
+            BattleTargetModel target = new BattleTargetModel(
+                _sector.sectorID,
+                (IProfile)new NpcProfile("bunny"),
+                _sector.units,
+                _sector.positions,
+                "default"
+            );
+            
+            Transitions.FadeAndPanTo (TownController.BattleStartState.Easter (target));
+        }
+
+        public override string GetTitle() {
+            return Models.i18n.Get ("easterEvent.bossSector.title");
+        }
+    }
+}

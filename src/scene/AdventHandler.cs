@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using scene.transitions;
+using scene.audio;
+
+using mercApp.models;
+using System.Linq;
+using scene;
+using mercApp.core;
+
+namespace scene{
+    public class AdventHandler : MonoBehaviour {
+        public Button adventButton;
+
+        public void SetData(User.AdventCalendarEvent e) {
+            // The entry button shows only while an event exists and at least one door can be
+            // opened now.
+            adventButton.SetActive(e != null && e.doors.Any(x => x.Value == User.AdventCalendarEvent.DoorStatus.UNLOCKED));
+        }
+    }
+}
