@@ -1,12 +1,11 @@
 using scene.audio;
-using scene.map;
 using mercApp.models;
 using mercApp.models.types;
 using mercApp.core;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using mercApp.models.Constants;
+using static mercApp.models.Constants;
 
 /// <summary>
 /// Singleton animation of won resources: the amount pops up, flies to the HUD counter for its

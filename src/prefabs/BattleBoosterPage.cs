@@ -2,7 +2,7 @@ namespace prefabs {
 	using UnityEngine;
 	using UnityEngine.UI;
 	using scene.audio;
-	using mercApp.models.Constants;
+	using static mercApp.models.Constants;
 
 	public class BattleBoosterPage : Page {
 		public Text description;

@@ -6,7 +6,7 @@ namespace prefabs {
 	using prefabs.battleGuide;
 	using scene.audio;
 	using mercApp.models;
-	using mercApp.models.Constants;
+	using static mercApp.models.Constants;
 
 	public class BattleDefenseUnitPage : Page {
 		public UnitSelector[] buttons;

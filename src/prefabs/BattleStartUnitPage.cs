@@ -6,7 +6,7 @@ namespace prefabs {
 	using scene.audio;
 	using mercApp.models;
 	using prefabs.battleGuide;
-	using mercApp.models.Constants;
+	using static mercApp.models.Constants;
 
 	public class BattleStartUnitPage : Page {
 		public UnitSelector[] buttons;

@@ -1,7 +1,7 @@
 namespace prefabs {
 	using System.Collections.Generic;
 	using mercApp.models;
-	using mercApp.models.Constants;
+	using static mercApp.models.Constants;
 	using UnityEngine;
 	using UnityEngine.UI;
 

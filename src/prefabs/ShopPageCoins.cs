@@ -4,7 +4,6 @@ using merc.core.payment;
 using mercApp;
 using mercApp.core;
 using mercApp.models;
-using mercApp.models.InAppConstants;
 using mercApp.models.payment;
 using scene;
 using UnityEngine.UI;

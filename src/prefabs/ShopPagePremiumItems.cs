@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using mercApp.core;
-using mercApp.models.Constants;
+using static mercApp.models.Constants;
 using mercApp.models;
 using scene;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using mercApp.core;
 using mercApp.models;
-using mercApp.models.Constants;
+using static mercApp.models.Constants;
 
 namespace prefabs
 {

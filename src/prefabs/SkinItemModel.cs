@@ -1,5 +1,5 @@
 using mercApp.models;
-using mercApp.models.Constants;
+using static mercApp.models.Constants;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using mercApp.core;
 using mercApp.core.serverEvent;
 using mercApp.models;
-using mercApp.models.Constants;
+using static mercApp.models.Constants;
 using prefabs.battleGuide;
 using scene;
 using scene.audio;

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using mercApp.models;
 using mercApp.core;
 using UnityEngine;
