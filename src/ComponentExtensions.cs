@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class ComponentExtensions {
+    public static void SetActive(this Component component, bool active) {
+        component.gameObject.SetActive(active);
+    }
+}

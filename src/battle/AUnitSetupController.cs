@@ -1,0 +1,46 @@
+using System.Linq;
+using UnityEngine;
+
+namespace battle
+{
+    /// <summary>
+    /// A set-up screen whose positions (its children) each hold at most one unit stack, spawned as
+    /// a child of the position. At most unitLimit units can be placed in total.
+    /// </summary>
+    public abstract class AUnitSetupController<TPosition> : MonoBehaviour where TPosition : Component
+    {
+        public int unitLimit;
+
+        public bool IsTypeAssigned(string unitType)
+        {
+            return GetComponentsInChildren<UnitController>(true).Any(unit => unit.model.type == unitType);
+        }
+
+        /// <summary>
+        /// Stores the page's choice for a position; amount 0 removes the position's units.
+        /// </summary>
+        public void OnUnitPageSubmit(TPosition position, string unitType, int amount)
+        {
+            var unit = GetUnit(position);
+            if (amount == 0) {
+                Destroy(unit.gameObject);
+                return;
+            }
+            if (!unit) {
+                unit = new GameObject(unitType).AddComponent<UnitController>();
+                unit.transform.SetParent(position.transform, false);
+            }
+            unit.model = new UnitController.UnitModel { type = unitType, amount = amount };
+        }
+
+        protected UnitController GetUnit(TPosition position)
+        {
+            return position.GetComponentInChildren<UnitController>(true);
+        }
+
+        protected int GetFreeUnits()
+        {
+            return unitLimit - GetComponentsInChildren<UnitController>(true).Sum(unit => unit.model.amount);
+        }
+    }
+}

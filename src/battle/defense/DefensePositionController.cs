@@ -1,0 +1,10 @@
+using mercApp.models;
+using UnityEngine;
+
+namespace battle.defense
+{
+    public class DefensePositionController : MonoBehaviour
+    {
+        public Constants.BattlePosition con;
+    }
+}

@@ -1,0 +1,20 @@
+using prefabs;
+
+namespace battle.start
+{
+    /// <summary>
+    /// Attack set-up screen against its target.
+    /// </summary>
+    public class BattleStartController : AUnitSetupController<StartPositionController>
+    {
+        public BattleTargetModel target;
+
+        /// <summary>
+        /// Called via unity event when a position is tapped.
+        /// </summary>
+        public void OnPositionClick(StartPositionController position)
+        {
+            Window.Show<BattleStartUnitPage>(p => p.SetData(this, position, GetUnit(position), GetFreeUnits()));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using mercApp.models;
+using UnityEngine;
+
+namespace battle.start
+{
+    public class StartPositionController : MonoBehaviour
+    {
+        public Constants.BattlePosition con;
+    }
+}

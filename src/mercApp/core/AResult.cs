@@ -1,0 +1,4 @@
+namespace mercApp.core {
+    public abstract class AResult {
+    }
+}

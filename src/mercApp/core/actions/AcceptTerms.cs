@@ -1,0 +1,4 @@
+namespace mercApp.core.actions {
+    public class AcceptTerms : AAction<DefaultResult> {
+    }
+}

@@ -1,0 +1,6 @@
+namespace mercApp.core.actions {
+    public class GetBattleInfo {
+        public class Result : AResult {
+        }
+    }
+}

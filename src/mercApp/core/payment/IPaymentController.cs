@@ -1,0 +1,10 @@
+using mercApp.models.payment;
+using RSG;
+
+namespace mercApp.core.payment {
+    public interface IPaymentController {
+        bool IsInitialized();
+
+        IPromise<ISealPaymentProductModel[]> GetProducts();
+    }
+}

@@ -1,0 +1,17 @@
+using mercApp.models;
+
+namespace mercApp.core.serverEvent {
+    public class QuestDailyEvent : IServerEvent
+    {
+        public User.UserQuest quest;
+
+        public delegate void OnQuestDailyEventDelegate(QuestDailyEvent e);
+
+        public static event OnQuestDailyEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null) On(this);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using mercApp.models;
+
+namespace mercApp.core.serverEvent {
+    public class QuestEvent : IServerEvent
+    {
+        public User.UserQuest quest;
+
+        public delegate void OnQuestEventDelegate(QuestEvent e);
+
+        public static event OnQuestEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null) On(this);
+        }
+    }
+}

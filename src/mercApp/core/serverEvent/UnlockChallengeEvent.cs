@@ -1,0 +1,13 @@
+namespace mercApp.core.serverEvent {
+    public class UnlockChallengeEvent : IServerEvent
+    {
+        public delegate void OnUnlockChallengeEventDelegate(UnlockChallengeEvent e);
+
+        public static event OnUnlockChallengeEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null) On(this);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace mercApp.core.serverEvent {
+    public class UnlockUnitEvent : IServerEvent
+    {
+        public string unitType;
+
+        public delegate void OnUnlockUnitEventDelegate(UnlockUnitEvent e);
+
+        public static event OnUnlockUnitEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null) On(this);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace mercApp.core.serverEvent {
+    public class UserHofEvent : IServerEvent
+    {
+        public int place;
+        public int coins;
+        public string messageID;
+
+        public delegate void OnUserHofEventDelegate(UserHofEvent e);
+
+        public static event OnUserHofEventDelegate On;
+
+        public void Fire()
+        {
+            if (On != null) On(this);
+        }
+    }
+}

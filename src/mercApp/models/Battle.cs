@@ -1,0 +1,5 @@
+namespace mercApp.models {
+public class Battle {
+    public int battleID;
+}
+}

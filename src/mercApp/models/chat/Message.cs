@@ -1,0 +1,5 @@
+namespace mercApp.models.chat {
+public class Message {
+    public types.Chat.Channel chatType;
+}
+}

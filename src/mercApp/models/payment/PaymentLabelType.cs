@@ -1,0 +1,8 @@
+namespace mercApp.models.payment {
+public enum PaymentLabelType {
+    None,
+    Expire,
+    Hot,
+    Famous
+}
+}

@@ -1,0 +1,4 @@
+namespace mercApp.models.payment {
+public class PaymentProductWithBagsModel : PaymentProductModel {
+}
+}

@@ -1,0 +1,4 @@
+namespace mercApp.models.types {
+public class Achievement {
+}
+}

@@ -1,0 +1,6 @@
+namespace mercApp.scene.ui {
+    public enum ToggleMapButtonTarget {
+        TOWN,
+        MAP
+    }
+}

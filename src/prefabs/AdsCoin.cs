@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace prefabs {
+    public class AdsCoin : MonoBehaviour {
+        public void Refresh() {
+            gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace prefabs {
+    public enum SkinItemState {
+        ACTIVE,
+        BOUGHT,
+        NOT_BOUGHT
+    }
+}

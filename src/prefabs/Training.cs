@@ -1,0 +1,3 @@
+namespace prefabs {
+    public class Training : FullscreenWindow {}
+}

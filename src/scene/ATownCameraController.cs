@@ -1,0 +1,4 @@
+namespace scene {
+    public abstract class ATownCameraController : ACameraController {
+    }
+}

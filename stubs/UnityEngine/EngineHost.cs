@@ -1,0 +1,62 @@
+// The host's side of the engine stand-in (not Unity): runs frames, builds prefab-like objects, and records what the game asked the engine to do.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public static class EngineHost {
+        public static readonly List<string> openedUrls = new List<string>();
+        public static readonly List<string> playedSounds = new List<string>();
+        public static readonly List<string> logs = new List<string>();
+        public static readonly List<string> animatorCalls = new List<string>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+
+        public static void Frame(float deltaTime = 0.02f) {
+            Time.deltaTime = deltaTime;
+            Time.time += deltaTime;
+            foreach (var r in Object.FindObjectsOfType<Rigidbody>()) {
+                r.transform.position += r.velocity * deltaTime;
+            }
+            var behaviours = Object.FindObjectsOfType<MonoBehaviour>();
+            foreach (var b in behaviours) {
+                if (b.on && !b.started) {
+                    b.started = true;
+                    b.Send("Start");
+                }
+            }
+            foreach (var b in behaviours) {
+                if (b.on) {
+                    b.Send("Update");
+                }
+            }
+            foreach (var c in coroutines.ToArray()) {
+                if (coroutines.Contains(c) && c.Ready) {
+                    c.Step();
+                }
+            }
+        }
+
+        public static T Load<T>(bool active = true) where T : Component {
+            var g = new GameObject(typeof(T).Name);
+            g.SetActive(false);
+            var c = (T)Fill(g, typeof(T), 0);
+            g.SetActive(active);
+            return c;
+        }
+
+        // Gives each null component field its own child object holding a new component of the field's type.
+        static Component Fill(GameObject g, Type type, int depth) {
+            if (type.IsAssignableFrom(typeof(RectTransform))) {
+                return g.transform;
+            }
+            var c = g.Add(type);
+            foreach (var f in Object.Fields(type)) {
+                if (depth < 3 && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null) {
+                    var k = new GameObject(f.Name);
+                    k.transform.SetParent(g.transform, false);
+                    f.SetValue(c, Fill(k, f.FieldType, depth + 1));
+                }
+            }
+            return c;
+        }
+    }
+}
