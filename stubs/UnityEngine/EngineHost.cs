@@ -38,24 +38,39 @@ namespace UnityEngine {
         public static T Load<T>(bool active = true) where T : Component {
             var g = new GameObject(typeof(T).Name);
             g.SetActive(false);
-            var c = (T)Fill(g, typeof(T), 0);
+            var c = (T)Fill(g, typeof(T), new List<Component>());
             g.SetActive(active);
             return c;
         }
 
-        // Gives each null component field its own child object holding a new component of the field's type.
-        static Component Fill(GameObject g, Type type, int depth) {
+        // Gives each null GameObject field a child object, each null asset field a blank placeholder, and each null component field the component of that type on the path it was reached by (as a prefab wires
+        // them to each other), else its own child object holding a new component of the field's type.
+        static Component Fill(GameObject g, Type type, List<Component> path) {
             if (type.IsAssignableFrom(typeof(RectTransform))) {
                 return g.transform;
             }
             var c = g.Add(type);
+            path.Add(c);
             foreach (var f in Object.Fields(type)) {
-                if (depth < 3 && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null) {
-                    var k = new GameObject(f.Name);
-                    k.transform.SetParent(g.transform, false);
-                    f.SetValue(c, Fill(k, f.FieldType, depth + 1));
+                if (f.FieldType == typeof(GameObject) && f.GetValue(c) == null) {
+                    var o = new GameObject(f.Name);
+                    o.transform.SetParent(g.transform, false);
+                    f.SetValue(c, o);
+                } else if (f.FieldType.IsSubclassOf(typeof(Object)) && !typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.GetConstructor(Type.EmptyTypes) != null && f.GetValue(c) == null) {
+                    var asset = (Object)Activator.CreateInstance(f.FieldType);
+                    asset.name = f.Name;
+                    f.SetValue(c, asset);
+                } else if (path.Count < 6 && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null) {
+                    var found = path.Find(f.FieldType.IsInstanceOfType);
+                    if (found == null) {
+                        var k = new GameObject(f.Name);
+                        k.transform.SetParent(g.transform, false);
+                        found = Fill(k, f.FieldType, path);
+                    }
+                    f.SetValue(c, found);
                 }
             }
+            path.Remove(c);
             return c;
         }
     }

@@ -35,6 +35,10 @@ namespace UnityEngine {
     public struct Vector3 {
         public float x, y, z;
 
+        public override string ToString() {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
+        }
+
         public Vector3(float x, float y, float z) {
             this.x = x;
             this.y = y;
