@@ -26,6 +26,7 @@ namespace example {
             icons.gameObject.SetActive(true);
 
             var game = EngineHost.Load<GameController>(false);
+            game.battle.view = game.town.easterBattle.view = game.town.halloweenBattle.view = game.town;
             var map = game.map;
             map.regions = new RegionController[4];
             for(int id = 1; id <= 4; id++) {

@@ -12,7 +12,7 @@ namespace battle
     /// </summary>
     public abstract class ABattleController : MonoBehaviour
     {
-        [SerializeField] protected AView view;
+        public AView view;
 
         public abstract BattleStartController ShowStart();
         public abstract BattlePlayController ShowPlay();
