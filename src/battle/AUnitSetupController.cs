@@ -1,15 +1,16 @@
 using System.Linq;
+using mercApp.models;
 using UnityEngine;
 
 namespace battle
 {
     /// <summary>
     /// A set-up screen whose positions (its children) each hold at most one unit stack, spawned as
-    /// a child of the position. At most unitLimit units can be placed in total.
+    /// a child of the position. At most the town's units of unitClass can be placed in total.
     /// </summary>
     public abstract class AUnitSetupController<TPosition> : MonoBehaviour where TPosition : Component
     {
-        public int unitLimit;
+        protected abstract string unitClass { get; }
 
         public bool IsTypeAssigned(string unitType)
         {
@@ -40,7 +41,7 @@ namespace battle
 
         protected int GetFreeUnits()
         {
-            return unitLimit - GetComponentsInChildren<UnitController>(true).Sum(unit => unit.model.amount);
+            return Models.town.units[unitClass] - GetComponentsInChildren<UnitController>(true).Sum(unit => unit.model.amount);
         }
     }
 }

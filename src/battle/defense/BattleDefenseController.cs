@@ -7,6 +7,11 @@ namespace battle.defense
     /// </summary>
     public class BattleDefenseController : AUnitSetupController<DefensePositionController>
     {
+        protected override string unitClass
+        {
+            get { return "defense"; }
+        }
+
         /// <summary>
         /// Called via unity event when a position is tapped.
         /// </summary>

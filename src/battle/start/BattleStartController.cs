@@ -1,3 +1,4 @@
+using mercApp.models.types;
 using prefabs;
 
 namespace battle.start
@@ -8,6 +9,11 @@ namespace battle.start
     public class BattleStartController : AUnitSetupController<StartPositionController>
     {
         public BattleTargetModel target;
+
+        protected override string unitClass
+        {
+            get { return UnitClass.BATTLE.clazz; }
+        }
 
         /// <summary>
         /// Called via unity event when a position is tapped.
