@@ -16,11 +16,7 @@ namespace prefabs
 	/// </summary>
 	public class ShopItemSkin: AShopItem
 	{
-		/// <summary>
-		/// The Color constructor takes components in the 0..1 range, so these values all clamp to
-		/// full white.
-		/// </summary>
-		private static readonly Color _active = new Color(235, 235, 235, 255);
+		private static readonly Color _active = new Color32(235, 235, 235, 255);
 		private static readonly Color _inactive = new Color32(157, 157, 157, 255);
 		public Image image;
 		public Image activate;

@@ -23,8 +23,6 @@ namespace prefabs
 
 		private void OnEnable ()
 		{
-			// The listener is registered without calling Refresh, so content appears only after
-			// the first user or town change.
 			Models.AddListener(Models.Types.user | Models.Types.town, Refresh);
 		}
 
