@@ -107,19 +107,15 @@ namespace prefabs
 
             foreach (Transform child in unitContainer) {
                 Constants.Unit childUnit = Models.con.units[child.name];
-                // Locked units are greyed; unlocked ones keep whatever material they already have,
-                // since it is never reset here.
-                if (!childUnit.IsUnlocked()) {
-                    child.GetComponent<Image>().material = greyscaler;
-                }
+                child.GetComponent<Image>().material = childUnit.IsUnlocked() ? null : greyscaler;
             }
 
             SetSkin(Models.user.currentSkin);
 
             int currentAmount = _unitClass.GetUnitCount();
             int maxAmount = _unitClass.GetMaxUnitCount();
-            unitCount.value = currentAmount;
             unitCount.maxValue = maxAmount;
+            unitCount.value = currentAmount;
             unitCountText.text = currentAmount + " | " + maxAmount;
             // The fill turns to the warning colour once nothing more can be recruited.
             unitCount.fillRect.GetComponent<Image>().color = (recruitableUnits > 0) ? _defaultColor : _warningColor;
@@ -181,10 +177,15 @@ namespace prefabs
         {
             Sound.BUTTON.Play();
 
+            int parsed;
+            if (!int.TryParse(inputNum.text, out parsed)) {
+                return;
+            }
+
             int recruitableUnits = _unitClass.GetRecruitableUnitCount();
             // This mirrors the finish-with-coins state that Refresh shows, and no recruit order is
             // placed here.
-            if (recruitableUnits == 0 && _unitClass.GetNextUnitCount() > 0) {
+            if (parsed == 0 && _unitClass.GetNextUnitCount() > 0) {
                 int coins = _unitClass.GetNext().GetCompletionCoins();
                 Dialog.ConfirmBuy<DefaultResult>(
                     coins,
@@ -194,11 +195,6 @@ namespace prefabs
                     )
                 );
 
-                return;
-            }
-
-            int parsed;
-            if (!int.TryParse(inputNum.text, out parsed)) {
                 return;
             }
 
