@@ -1,4 +1,4 @@
-// Stands in for Unity IAP (UnityEngine.Purchasing), a billing service: it initialises with the products it was given and answers every purchase unpaid.
+// Stands in for Unity IAP (UnityEngine.Purchasing), a billing service: it initialises with the products it was given (fails as NoProductsAvailable with none, as Unity does) and answers every purchase unpaid.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +74,10 @@ namespace UnityEngine.Purchasing {
 
     public static class UnityPurchasing {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
+            if (builder.products.Count == 0) {
+                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                return;
+            }
             var store = new Store(listener, new ProductCollection(builder.products.ToArray()));
             listener.OnInitialized(store, store);
         }
@@ -132,11 +136,11 @@ namespace UnityEngine.Purchasing {
         public bool hasReceipt => !string.IsNullOrEmpty(receipt);
     }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, AppNotKnown }
+    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 
     public enum PurchaseFailureReason { UserCancelled, PaymentDeclined }
 
-    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseProcessingResult { Complete, Pending }
 
     public class PurchaseEventArgs {
         public PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }

@@ -386,9 +386,8 @@ namespace merc.core.payment
                     break;
             }
 
-            // Returns Complete even though the actual confirmation comes later, inside the server
-            // callbacks.
-            return PurchaseProcessingResult.Complete;
+            // Pending until a server callback confirms the purchase.
+            return PurchaseProcessingResult.Pending;
         }
 
         public IPromise<ISealPaymentProductModel[]> GetProducts()
