@@ -47,6 +47,7 @@ namespace prefabs {
                 _current = _queue.Dequeue();
             }
             if (_current != null) {
+                _current.transform.SetParent(_current.transform.parent.parent, false);
                 _current.gameObject.SetActive(true);
             }
         }
@@ -67,16 +68,24 @@ namespace prefabs {
             return (T)prefab;
         }
 
+        public static void Message(string text) {
+            var prefab = Prefab<MessageFeedback>();
+            var popup = Object.Instantiate(prefab, prefab.transform);
+            popup.SetData(text, null);
+            Enqueue(popup);
+        }
+
+        /// <summary>
+        /// A popup waits under its inactive prefab, so one that activates itself in its init stays
+        /// hidden and silent until Show moves it beside the prefab.
+        /// </summary>
         private static void Add<TEvent>(AbstractFeedback<TEvent> prefab, TEvent e) where TEvent : IServerEvent {
-            Enqueue(Object.Instantiate(prefab, prefab.transform.parent).InitFromEvent(e));
+            Enqueue(Object.Instantiate(prefab, prefab.transform).InitFromEvent(e));
         }
 
         private static void Enqueue(AbstractFeedback popup) {
             _queue.Enqueue(popup);
             Show();
-            if (popup != _current) {
-                popup.gameObject.SetActive(false);
-            }
         }
 
         public class TutorialChain {
@@ -91,7 +100,7 @@ namespace prefabs {
                 foreach (var step in _steps) {
                     if (step.Init()) {
                         var prefab = Prefab<TutorialFeedback>();
-                        var popup = Object.Instantiate(prefab, prefab.transform.parent);
+                        var popup = Object.Instantiate(prefab, prefab.transform);
                         popup.SetData(step);
                         Enqueue(popup);
                     }

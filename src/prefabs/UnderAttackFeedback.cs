@@ -7,12 +7,16 @@ using UnityEngine.UI;
 
 namespace prefabs {
     /// <summary>
-    /// Attack warning; the next button should call ShowBattle to open the battle that started.
+    /// Attack warning; the next button calls ShowBattle to open the battle that started.
     /// </summary>
     public sealed class UnderAttackFeedback : AbstractFeedback<BattleStartEvent> {
         public Text text;
         public Button next;
         private int _battleID;
+
+        private void Awake() {
+            next.onClick.AddListener(ShowBattle);
+        }
 
         public override AbstractFeedback InitFromEvent(BattleStartEvent e) {
             SetData(e.battleStart.battleID);
