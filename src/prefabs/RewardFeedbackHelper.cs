@@ -15,7 +15,13 @@ namespace prefabs {
         /// opens.
         /// </summary>
         public static Sprite GetSprite(SpecialEventReward.Clazz clazz, string type) {
-            var sprite = DoGetSprite(clazz, type);
+            Sprite sprite;
+            try {
+                sprite = DoGetSprite(clazz, type);
+            } catch (Exception ex) {
+                Debug.LogError("GetSprite(" + clazz + ", " + type + ") failed (" + ex.Message + ")");
+                return ResourceHolder.emptySprite;
+            }
             if (sprite == null) {
                 Debug.LogError("GetSprite(" + clazz + ", " + type + ") failed");
                 return ResourceHolder.emptySprite;
@@ -43,8 +49,6 @@ namespace prefabs {
         private static Sprite DoGetSprite(SpecialEventReward.Clazz clazz, string type) {
             switch (clazz) {
                 case SpecialEventReward.Clazz.avatar:
-                    // Only a missing or null entry reaches the fallback in GetSprite; an exception
-                    // from the indexer or the parse is not caught there.
                     return ResourceHolder.avatarIconsNamed[int.Parse(type)];
                 case SpecialEventReward.Clazz.booster:
                     return ResourceHolder.boosterIconsNamed[type];
@@ -55,8 +59,6 @@ namespace prefabs {
                 case SpecialEventReward.Clazz.duration:
                     return ResourceHolder.durationIconsNamed[type];
                 default:
-                    // Unknown classes throw, and because GetSprite does not catch, the exception
-                    // reaches the caller.
                     throw new ArgumentException("clazz = " + clazz + " not supported");
             }
         }
