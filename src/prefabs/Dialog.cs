@@ -5,8 +5,8 @@ using Object = UnityEngine.Object;
 
 namespace prefabs {
     public static class Dialog {
-        public static void Ok(string title, string text) {
-            Open(title, text, false, null);
+        public static void Ok(string title, string text, Action onOk = null) {
+            Open(title, text, false, onOk);
         }
 
         public static void ConfirmBuy<TResult>(int coins, AAction<TResult> action, string title = null, string text = null) where TResult : AResult {

@@ -196,7 +196,7 @@ namespace GameServer {
         }
 
         private JObject Error(string msgKey) {
-            return new JObject { ["statusCode"] = 2, ["msg"] = (string)Models["i18n"]["texts"][msgKey] ?? msgKey };
+            return new JObject { ["statusCode"] = (int?)state["errorStatus"] ?? 2, ["msg"] = (string)Models["i18n"]["texts"][msgKey] ?? msgKey };
         }
 
         public void Dispose() {

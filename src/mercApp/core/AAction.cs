@@ -51,7 +51,20 @@ namespace mercApp.core {
                 }
                 return;
             }
-            Dialog.Ok(Models.i18n.Get("error"), response.msg);
+            switch (response.statusCode) {
+                case Response.StatusCode.ERROR_FEEDBACK:
+                    Feedback.Message(response.msg);
+                    break;
+                case Response.StatusCode.ERROR_UPDATE:
+                    Dialog.Ok(Models.i18n.Get("error"), response.msg, () => App.OpenExternalSite("update"));
+                    break;
+                case Response.StatusCode.ERROR_BLOCKED:
+                    Fullscreen.Show<AccountDeleted>();
+                    break;
+                default:
+                    Dialog.Ok(Models.i18n.Get("error"), response.msg);
+                    break;
+            }
             if (onError != null) {
                 onError(response.result);
             }
