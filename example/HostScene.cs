@@ -34,6 +34,8 @@ namespace example {
             foreach(var region in new ARegionController[] { map.happeningRegion, map.groupWarRegion, map.challengeRegion, map.userRegion }) {
                 Paint(region);
             }
+            map.groupWarRegion.region.tag = "groupWarRegion";
+            map.groupWarRegion.sectors = Sectors(map.groupWarRegion.transform, "groupWarSector", 2);
             var path = new GameObject("2").AddComponent<vTween>();
             path.transform.SetParent(map.transform);
             new GameObject("start").transform.SetParent(path.transform);
@@ -43,13 +45,15 @@ namespace example {
             map.transportPaths = new[] { path };
             map.transportPathDisplay = new[] { new GameObject("2") };
             var icon = EngineHost.Load<TransportIcon>();
-            icon.name = "fur";
+            icon.name = icon.type = "fur";
+            icon.tag = "transportIcon";
             map.transportIcons = new[] { icon };
 
             foreach(var page in new Component[] { EngineHost.Load<scene.ui.HeadUpDisplay>(),
                 EngineHost.Load<SectorDetailsPage>(false), EngineHost.Load<OutpostDetailsPage>(false),
                 EngineHost.Load<OutpostsPageController>(false), EngineHost.Load<TransportDetailsPage>(false),
-                EngineHost.Load<GroupWarRegistrationPage>(false), EngineHost.Load<DialogBox>(false) }) {
+                EngineHost.Load<GroupWarRegistrationPage>(false), EngineHost.Load<DialogBox>(false),
+                EngineHost.Load<TutorialFeedback>(false) }) {
                 page.name = page.GetType().Name;
             }
             game.gameObject.SetActive(true);
@@ -63,9 +67,21 @@ namespace example {
             region.regionID = id;
             region.region.tag = "region";
             Paint(region);
-            region.sectors = new Sector[0];
+            region.sectors = Sectors(region.transform, "sector", 3);
             region.gameObject.SetActive(true);
             return region;
+        }
+
+        private static Sector[] Sectors(Transform parent, string tag, int count) {
+            var sectors = new Sector[count];
+            for(int i = 0; i < count; i++) {
+                sectors[i] = EngineHost.Load<Sector>(false);
+                sectors[i].tag = tag;
+                sectors[i].transform.SetParent(parent);
+                sectors[i].sharedMaterials = new Material[0];
+                sectors[i].mesh.sharedMaterial = new Material();
+            }
+            return sectors;
         }
 
         public static Sprite[] Sprites(params string[] names) {

@@ -4,6 +4,7 @@ using GameServer;
 using mercApp.map;
 using mercApp.models;
 using prefabs;
+using scene;
 using UnityEngine;
 
 namespace example {
@@ -20,19 +21,53 @@ namespace example {
                     Console.WriteLine(region.name + ": " + Mode(region) + ", state " + ActiveState(region));
                 }
 
+                Console.WriteLine("challenge region: state " + ActiveState(game.map.challengeRegion));
+
                 game.ToggleMap();
                 Frames(60);
                 var icon = game.map.transportIcons[0];
-                Console.WriteLine("transport " + icon.name + " " + (icon.gameObject.activeSelf ? "at " + icon.transform.position : "hidden"));
-                foreach(var id in new[] { 2, 4, 3 }) {
-                    var before = OpenWindows();
-                    game.map.ProcessTouch(game.map.regions[id - 1].region.gameObject);
-                    Frames(100);
-                    var opened = OpenWindows().Except(before).ToArray();
-                    Console.WriteLine("tap region " + id + " -> state " + game.current.GetType().Name + ", opened: " +
-                                      (opened.Length == 0 ? "-" : string.Join(", ", opened)));
+                var path = game.map.transportPaths[0].transform;
+                Console.WriteLine("transport " + icon.name + " " + (icon.gameObject.activeSelf ? "at " + icon.transform.position : "hidden") +
+                                  " on its path from " + path.GetChild(0).position + " to " + path.GetChild(path.childCount - 1).position);
+                var map = game.map;
+                var sectors = map.regions[2].sectors;
+                Tap("region 2 (conquered outpost)", map.regions[1].region.gameObject);
+                Tap("region 4 (locked outpost)", map.regions[3].region.gameObject);
+                Tap("transport icon", icon.gameObject);
+                Tap("group war region", map.groupWarRegion.region.gameObject);
+                Tap("region 1 (while group war sectors show)", map.regions[0].region.gameObject);
+                Tap("region 3 (current)", map.regions[2].region.gameObject);
+                Console.WriteLine("  sectors: " + string.Join(", ", sectors.Select(Colour)) + "; loot: " +
+                                  string.Join(", ", map.sectorDetails.lootContainer.GetComponentsInChildren<SectorDetailLoot>().Select(l => l.iconImage.sprite.name + " " + l.amountText.text)));
+                Tap("sector 3 (free)", sectors[2].gameObject);
+                Tap("sector 2 (battle 7)", sectors[1].gameObject);
+            }
+        }
+
+        private static void Tap(string what, GameObject target) {
+            var before = OpenWindows();
+            Controllers.map.ProcessTouch(target);
+            Frames(100);
+            var opened = OpenWindows().Except(before).ToArray();
+            Console.WriteLine("tap " + what + " -> state " + GameController.instance.current.GetType().Name + ", opened: " +
+                              (opened.Length == 0 ? "-" : string.Join(", ", opened.Select(Describe))));
+            foreach(var window in opened) {
+                if(window is TutorialFeedback) {
+                    Feedback.Next();
+                } else {
+                    window.gameObject.SetActive(false);
                 }
             }
+        }
+
+        private static string Describe(MonoBehaviour window) {
+            var text = window.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Where(t => !string.IsNullOrEmpty(t));
+            return window.GetType().Name + (text.Any() ? " \"" + string.Join(" | ", text) + "\"" : "");
+        }
+
+        private static string Colour(Sector sector) {
+            var color = sector.mesh.sharedMaterial.color;
+            return color.Equals(MapColors.battledSector) ? "battle" : color.Equals(MapColors.conqueredSector) ? "liberated" : "free";
         }
 
         private static void Frames(int count) {
@@ -51,9 +86,9 @@ namespace example {
             return region.stateIcon.transform.Cast<Transform>().First(t => t.gameObject.activeSelf).name;
         }
 
-        private static string[] OpenWindows() {
+        private static MonoBehaviour[] OpenWindows() {
             return UnityEngine.Object.FindObjectsOfType<MonoBehaviour>(false)
-                .Where(b => b is Page || b is FullscreenWindow || b is DialogBox).Select(b => b.GetType().Name).ToArray();
+                .Where(b => b is Page || b is FullscreenWindow || b is DialogBox || b is TutorialFeedback).ToArray();
         }
     }
 }
