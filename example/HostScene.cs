@@ -34,6 +34,7 @@ namespace example {
             foreach(var region in new ARegionController[] { map.happeningRegion, map.groupWarRegion, map.challengeRegion, map.userRegion }) {
                 Paint(region);
             }
+            map.groupWarRegion.sectors = new Sector[0];
             var path = new GameObject("2").AddComponent<vTween>();
             path.transform.SetParent(map.transform);
             new GameObject("start").transform.SetParent(path.transform);
