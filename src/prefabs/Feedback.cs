@@ -89,7 +89,7 @@ namespace prefabs {
 
             public void MaybeShowTutorial() {
                 foreach (var step in _steps) {
-                    if (step.Init()) {
+                    if (!step.IsCompleted() && step.Init()) {
                         var prefab = Prefab<TutorialFeedback>();
                         var popup = Object.Instantiate(prefab, prefab.transform.parent);
                         popup.SetData(step);

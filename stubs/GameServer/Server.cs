@@ -77,7 +77,7 @@ namespace GameServer {
                 User["email"] = a["email"];
                 return Ok(null, "user");
             case "ModifyUserSystem":
-                if ((string)a["key"] == "tutorialComplete") {
+                if ((string)a["key"] == "tutorialComplete" && !User["tutorial"].Values<string>().Contains((string)a["value"])) {
                     ((JArray)User["tutorial"]).Add(a["value"]);
                 }
                 return Ok(null, "user");
