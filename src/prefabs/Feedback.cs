@@ -98,7 +98,7 @@ namespace prefabs {
 
             public void MaybeShowTutorial() {
                 foreach (var step in _steps) {
-                    if (step.Init()) {
+                    if (!step.IsCompleted() && step.Init()) {
                         var prefab = Prefab<TutorialFeedback>();
                         var popup = Object.Instantiate(prefab, prefab.transform);
                         popup.SetData(step);
