@@ -17,11 +17,8 @@ namespace scene
 
         public void Refresh()
         {
-            // Each handler receives its own event from the current user.
-            easter.SetData(Models.user.easterEvent);
-            advent.SetData(Models.user.adventCalendarEvent);
-            xmas.SetData(Models.user.xmasEvent);
-            halloween.SetData(Models.user.halloweenEvent);
+            // Each handler receives its own event from the current user, or null while the intro runs.
+            PrepareForIntro(GameController.instance.intro.IsRunning());
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // The host's side of the engine stand-in (not Unity): runs frames, builds prefab-like objects, and records what the game asked the engine to do.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
     public static class EngineHost {
@@ -32,6 +33,22 @@ namespace UnityEngine {
                 if (coroutines.Contains(c) && c.Ready) {
                     c.Step();
                 }
+            }
+        }
+
+        // A mouse press at a screen point: as Unity does, OnMouseDown goes to the behaviours on the object of the nearest active collider under the pointer (the main camera's ray).
+        public static void MouseDown(Vector2 screenPosition) {
+            var ray = Camera.main.ScreenPointToRay(screenPosition);
+            Collider hit = null;
+            float nearest = float.PositiveInfinity;
+            foreach (var c in Object.FindObjectsOfType<Collider>()) {
+                if (c.bounds.IntersectRay(ray, out float d) && d < nearest) {
+                    hit = c;
+                    nearest = d;
+                }
+            }
+            foreach (var b in hit?.gameObject.comps.OfType<MonoBehaviour>().ToArray() ?? new MonoBehaviour[0]) {
+                b.Send("OnMouseDown");
             }
         }
 

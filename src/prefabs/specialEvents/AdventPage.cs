@@ -77,7 +77,7 @@ namespace prefabs.specialEvents{
             try{
                 return DoGetRewardText(reward.clazz, reward.type);
             } catch(System.Exception e) {
-                Debug.LogError("GetRewardSprite(" + reward.clazz + ", " + reward.type + ") failed (" + e.Message+ ")");
+                Debug.LogError("GetRewardText(" + reward.clazz + ", " + reward.type + ") failed (" + e.Message+ ")");
                 return string.Empty;
             }
         }
@@ -94,10 +94,10 @@ namespace prefabs.specialEvents{
                 case "durationItem":
                     return ResourceHolder.durationIconsNamed[type];
                 case "production":
-                    // Production and resource rewards use one fixed icon whatever their type.
+                    // Production rewards use one fixed icon whatever their type.
                     return ResourceHolder.productionsNamed["all"];
                 case "resource":
-                    return ResourceHolder.resourcesNamed["coin"];
+                    return ResourceHolder.resourcesNamed[type];
                 default:
                     throw new System.ArgumentException("clazz = " + clazz + " not supported");
             }
