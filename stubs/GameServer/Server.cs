@@ -63,6 +63,9 @@ namespace GameServer {
         }
 
         private JObject Handle(string action, JObject a) {
+            if ((bool?)User["deleted"] == true) {
+                return new JObject { ["statusCode"] = 16, ["msg"] = "account.deleted" };
+            }
             switch (action) {
             case "LoadGame":
                 return Ok(null, Models.Properties().Select(p => p.Name).ToArray());
@@ -74,6 +77,9 @@ namespace GameServer {
             case "PayAmazonPayment":
                 return acceptReceipts ? Ok(null) : Error("payment.refused");
             case "AddCredentials":
+                if (state["takenEmails"]?.Any(e => (string)e == (string)a["email"]) == true) {
+                    return Error("credentials.emailTaken");
+                }
                 User["email"] = a["email"];
                 return Ok(null, "user");
             case "ModifyUserSystem":

@@ -51,7 +51,11 @@ namespace mercApp.core {
                 }
                 return;
             }
-            Dialog.Ok(Models.i18n.Get("error"), response.msg);
+            if (response.statusCode == Response.StatusCode.ERROR_BLOCKED) {
+                Fullscreen.Show<AccountDeleted>();
+            } else {
+                Dialog.Ok(Models.i18n.Get("error"), response.msg);
+            }
             if (onError != null) {
                 onError(response.result);
             }
