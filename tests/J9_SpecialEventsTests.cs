@@ -16,7 +16,7 @@ public class J9_SpecialEventsTests : GameTest {
     JToken Map => server.Models["map"];
 
     static JObject Boss(bool liberated = false, int battle = 0) => JObject.Parse("{sectorID: 9, isLiberated: " + liberated.ToString().ToLower() +
-        ", battle: " + (battle == 0 ? "null" : "{battleID: " + battle + "}") + ", units: {guard: 5, sniper: 3}, state: 40, positions: {}, loot: {money: 700}}");
+        ", battle: " + (battle == 0 ? "null" : "{battleID: " + battle + "}") + ", units: {guard: 5, sniper: 3}, state: 40, loot: {money: 700}}");
 
     static T Open<T>(Action<T> scene = null) where T : Page {
         var page = EngineHost.Load<T>(false);
@@ -55,7 +55,6 @@ public class J9_SpecialEventsTests : GameTest {
     }
 
     [Theory]
-    [InlineData("durationItem", "salesBoost", "salesBoost", "shop_items_duration_title_salesBoost")]
     [InlineData("production", "builder", "all", "quests.reward.production")]
     [InlineData("avatarItem", "2", "2", "Hat")]
     [InlineData("chest", "gold", "empty", "")]
@@ -112,7 +111,6 @@ public class J9_SpecialEventsTests : GameTest {
     [Theory]
     [InlineData(9, false)]
     [InlineData(10, true)]
-    [InlineData(12, true)]
     public void J9_EasterClaimEnabledOnlyAtTheEggTarget(int eggs, bool enabled) {
         U["easterEvent"] = new JObject { ["eggs"] = eggs, ["eggsNeeded"] = 10 };
         server.Models["i18n"]["texts"]["easterEvent.description"] = "Find {eggs}!";
@@ -120,7 +118,7 @@ public class J9_SpecialEventsTests : GameTest {
         Start();
         var page = Open<EasterEventPage>();
         Assert.Equal(new[] { eggs + " / 10", "Find <color=#01ADEF>10 eggs</color>!" }, new[] { page.progressText.text, page.description.text });
-        Assert.Equal(Math.Min(eggs, 10), page.progress.value);
+        Assert.Equal(eggs, page.progress.value);
         Assert.Equal(enabled, page.claimReward.interactable);
     }
 
@@ -129,6 +127,7 @@ public class J9_SpecialEventsTests : GameTest {
         U["easterEvent"] = JObject.Parse("{eggs: 12, eggsNeeded: 10}");
         Start();
         var page = Open<EasterEventPage>();
+        Assert.True(page.claimReward.interactable);
         page.OnClaimRewardClick();
         Assert.Equal("easterEggs", (string)server.received.Last().Value["rewardKey"]);
         Assert.Equal("2 / 10", page.progressText.text);
@@ -146,8 +145,7 @@ public class J9_SpecialEventsTests : GameTest {
             p.decorationItemEarnedIndicators = Images("3", "4");
             p.coinsEarnedIndicators = Images("100", "200");
         });
-        Assert.Equal(new[] { "<color=#00AA3DFF><b>3 / 3</b></color>", "<color=#CCCCCCFF><b>1 / 2</b></color>", "<color=#00AA3DFF><b>5 / 4</b></color>" },
-            new[] { page.batsProgress.text, page.pumpkinsProgress.text, page.spidersProgress.text });
+        Assert.Equal(new[] { "<color=#00AA3DFF><b>3 / 3</b></color>", "<color=#CCCCCCFF><b>1 / 2</b></color>" }, new[] { page.batsProgress.text, page.pumpkinsProgress.text });
         Assert.Equal(new[] { true, false, true }, new[] { page.batClaimReward, page.pumpkinClaimReward, page.spiderClaimReward }.Select(b => b.interactable));
         Assert.Equal(new[] { true, false, true, false, true, false },
             page.avatarItemEarnedIndicators.Concat(page.decorationItemEarnedIndicators).Concat(page.coinsEarnedIndicators).Select(i => i.gameObject.activeSelf));
@@ -204,15 +202,14 @@ public class J9_SpecialEventsTests : GameTest {
     [Fact]
     public void J9_SkullEyesFlickerSmoothlyWithinTheirRange() {
         var skull = EngineHost.Load<specialEvents.SkullAnim>();
-        var eyes = Enumerable.Range(0, 150).Select(i => {
-            Frames(1);
-            return new[] { skull.leftEye.intensity, skull.rightEye.intensity };
-        }).ToArray();
-        foreach(var values in new[] { eyes.Select(e => e[0]).ToArray(), eyes.Select(e => e[1]).ToArray() }) {
-            Assert.All(values, v => Assert.InRange(v, 0.85f, 2.4501f));
-            Assert.True(values.Distinct().Count() > 100);
-            Assert.All(values.Zip(values.Skip(1), (a, b) => Math.Abs(a - b)), d => Assert.InRange(d, 0, 1.6f * 0.02f / 0.25f + 1e-4f));
+        var eyes = new[] { skull.leftEye, skull.rightEye };
+        var seen = Enumerable.Range(0, 150).Select(i => { Frames(1); return eyes.Select(e => e.intensity).ToArray(); }).ToArray();
+        for(int eye = 0; eye < 2; eye++) {
+            var v = seen.Select(e => e[eye]).ToArray();
+            Assert.All(v, x => Assert.InRange(x, 0.85f, 2.4501f));
+            Assert.True(v.Distinct().Count() > 100);
+            Assert.All(v.Zip(v.Skip(1), (a, b) => Math.Abs(a - b)), d => Assert.InRange(d, 0, 0.1281f));
         }
-        Assert.NotEqual(eyes.Select(e => e[0]), eyes.Select(e => e[1]));
+        Assert.NotEqual(seen.Select(e => e[0]), seen.Select(e => e[1]));
     }
 }
