@@ -141,5 +141,6 @@ public sealed class Pincho : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 		// this way it more seamlessly continues without a new BeginDrag()
 	    _pinchAndDragHandler.OnBeginDrag(otherData);
 		pinching = false;
+		MaybeFireEndDrag(otherData);
 	}
 }
