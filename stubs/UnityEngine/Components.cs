@@ -106,6 +106,13 @@ namespace UnityEngine {
         public void SetFloat(int id, float value) => parameters[id] = value;
         public float GetFloat(string name) => parameters.TryGetValue(StringToHash(name), out var v) ? v : 0;
         public void Play(string stateName) => EngineHost.animatorCalls.Add(gameObject.name + ".Play(" + stateName + ")");
+
+        // Host side (not Unity's API): an animation event of the playing clip; like Unity, calls the named method on each script of this object.
+        public void FireEvent(string functionName) {
+            foreach (var b in go.comps.OfType<MonoBehaviour>().ToArray()) {
+                b.Send(functionName);
+            }
+        }
     }
 
     // A straight line between two keys, constant outside them.
