@@ -1,0 +1,181 @@
+using System.Linq;
+using mercApp.town;
+using mercApp.town.props;
+using UnityEngine;
+using Xunit;
+
+public class J16_TownLifeTests : GameTest {
+    private static TrainSystem Train() {
+        var train = EngineHost.Load<TrainSystem>();
+        train.end.position = new Vector3(40, 0, 0);
+        train.speed = 0.5f;
+        train.positionCurve = train.wheeleCurve = AnimationCurve.Linear(0, 0, 1, 1);
+        return train;
+    }
+
+    // Runs frames until the train shows; gives the time it showed at.
+    private static float WaitForTrain(TrainSystem train) {
+        do {
+            Frames(1, 0.5f);
+        } while(!train.train.activeSelf && Time.time < 1e6f);
+        return Time.time;
+    }
+
+    private static WalkPedestrian Walker(int first) {
+        var walker = EngineHost.Load<WalkPedestrian>(false);
+        walker.gameObject.AddComponent<Rigidbody>();
+        walker.Speed = 1;
+        walker.curWaypoint = first;
+        walker.Waypoints = new[] { new Vector3(2, 0, 0), new Vector3(2, 0, 2) }.Select(p => new GameObject("waypoint") { transform = { position = p } }.transform).ToArray();
+        walker.gameObject.SetActive(true);
+        return walker;
+    }
+
+    private static Vector3 Heading(WalkPedestrian walker) => walker.GetComponent<Rigidbody>().velocity;
+
+    private static TransferWaresAni Wares() {
+        var wares = EngineHost.Load<TransferWaresAni>();
+        wares.gameObject.AddComponent<CanvasGroup>();
+        wares.goldTarget.SetParent(null);
+        wares.goldTarget.position = new Vector3(500, 300, 0);
+        return wares;
+    }
+
+    [Fact]
+    public void J16_HorseTrainPedestrianAndWonWaresMoveAsFramesPass() {
+        var horse = EngineHost.Load<HorseController>();
+        var train = Train();
+        var walker = Walker(0);
+        var wares = Wares();
+        var start = Time.time;
+        Frames(1, 0.1f);
+        Assert.False(wares.gameObject.activeSelf);
+        Assert.False(train.train.activeSelf);
+
+        TransferWaresAni.Animate("gold", 1500, new Vector2(100, 100));
+        Frames(15, 0.1f);
+        Assert.Equal("+1.5k", wares.amount.text);
+        Assert.Equal(new Vector3(500, 300, 0), wares.transform.position);
+
+        Frames(25, 0.1f);
+        Assert.True(Heading(walker).z < -0.99f);
+
+        Frames(110, 0.1f);
+        Assert.Single(EngineHost.animatorCalls);
+
+        Assert.InRange(WaitForTrain(train) - start, 45, 180.5f);
+        Frames(1, 0.5f);
+        Assert.Equal(new Vector3(10, 0, 0), train.train.transform.position);
+        Frames(3, 0.5f);
+        Assert.False(train.train.activeSelf);
+        Assert.Equal(new Vector3(40, 0, 0), train.train.transform.position);
+    }
+
+    [Fact]
+    public void J16_HorseTriggersLookAroundOrMoving5To15SecondsAfterStartAndAfterEachExit() {
+        var horse = EngineHost.Load<HorseController>();
+        for(int exits = 0; exits < 2; exits++) {
+            Frames(49, 0.1f);
+            Assert.Equal(exits, EngineHost.animatorCalls.Count);
+            Frames(102, 0.1f);
+            Assert.Equal(exits + 1, EngineHost.animatorCalls.Count);
+            Assert.Contains(EngineHost.animatorCalls[exits], new[] { "animator.SetTrigger(lookAround)", "animator.SetTrigger(moving)" });
+            horse.OnAnimationExit(horse.animator, new AnimatorStateInfo(), 0);
+        }
+    }
+
+    [Fact]
+    public void J16_TrainSetsSmokeSteamAndWheelsByItsProgressThenHidesAndRunsAgain() {
+        var train = Train();
+        train.wheeleCurve = AnimationCurve.Linear(0, 0, 1, 3);
+        WaitForTrain(train);
+        Frames(2, 0.5f);
+        Assert.Equal(new Vector3(20, 0, 0), train.train.transform.position);
+        Assert.Equal(0.5f, train.smoke.time);
+        Assert.Equal(0.5f, train.steam.time);
+        Assert.Equal(1.5f, train.trainAnimator.GetFloat("wheelSpeed"));
+        Frames(2, 0.5f);
+        Assert.False(train.train.activeSelf);
+        var hidden = Time.time;
+        Assert.InRange(WaitForTrain(train) - hidden, 45, 180.5f);
+        Frames(1, 0.5f);
+        Assert.Equal(new Vector3(10, 0, 0), train.train.transform.position);
+    }
+
+    [Fact]
+    public void J16_PedestrianStartsAtItsCurrentWaypointAndLoopsBackToTheFirst() {
+        var walker = Walker(1);
+        Frames(1, 0.1f);
+        Assert.Equal(0.707f, Heading(walker).x, 3);
+        Assert.Equal(0.707f, Heading(walker).z, 3);
+        Frames(30, 0.1f);
+        Assert.True(Heading(walker).z < -0.99f);
+    }
+
+    [Fact]
+    public void J16_RotateTarnsformSpinsAndBobs() {
+        var spinner = EngineHost.Load<RotateTarnsform>();
+        Frames(9, 0.1f);
+        Assert.Equal(90, spinner.transform.localRotation.eulerAngles.z, 2);
+        Assert.Equal(new Vector3(0, 0, Mathf.Sin(Time.time) * 0.1f), spinner.transform.localPosition);
+    }
+
+    [Theory]
+    [InlineData(-1, false)]
+    [InlineData(0, false)]
+    [InlineData(2, true)]
+    public void J16_BuildingShowsBuiltAboveLevel0ElseRuin(int level, bool built) {
+        var building = EngineHost.Load<SimpleBuildingController>();
+        building.SetLevel(level);
+        Assert.Equal(built, building.built.activeSelf);
+        Assert.Equal(!built, building.ruin.activeSelf);
+    }
+
+    private static ParticleSystem[] Particles() => new[] { new GameObject("particles").AddComponent<ParticleSystem>() };
+
+    [Theory]
+    [InlineData("Charge", 0)]
+    [InlineData("TakeOff", 1)]
+    [InlineData("Landing", 2)]
+    public void J16_RabbitAnimationEventsPlayTheirParticles(string animationEvent, int played) {
+        var rabbit = EngineHost.Load<RabbitAnimatorController>();
+        var sets = new[] { rabbit.chargeParticles = Particles(), rabbit.takeOffParticles = Particles(), rabbit.landingParticles = Particles() };
+        rabbit.gameObject.AddComponent<Animator>().FireEvent(animationEvent);
+        Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == played), sets.Select(set => set[0].isPlaying));
+    }
+
+    [Theory]
+    [InlineData("Charge", 0)]
+    [InlineData("Discharge", 1)]
+    [InlineData("Melt", 2)]
+    public void J16_SnowmanAnimationEventsPlayTheirParticlesAndMeltShowsThePuddle(string animationEvent, int played) {
+        var snowman = EngineHost.Load<SnowmanAnimationController>();
+        snowman.puddle.gameObject.SetActive(false);
+        var sets = new[] { snowman.chargeParticles = Particles(), snowman.shootParticles = Particles() };
+        snowman.gameObject.AddComponent<Animator>().FireEvent(animationEvent);
+        Assert.Equal(new[] { played == 0, played == 1, played == 2, played == 2 },
+                     new[] { sets[0][0].isPlaying, sets[1][0].isPlaying, snowman.puddle.gameObject.activeSelf, snowman.puddle.isPlaying });
+    }
+
+    [Fact]
+    public void J16_WonWaresPopUpFlyShrinkAndFadeOnTheirTimelineAndRestartWhenCalledAgain() {
+        var wares = Wares();
+        Frames(1);
+        TransferWaresAni.Animate("gold", 20, new Vector2(100, 100));
+        Frames(1, 0.05f);
+        Assert.Equal(0.5f, wares.amount.transform.localScale.x, 3);
+        Frames(19, 0.05f);
+        Assert.Equal(242.86f, wares.transform.position.x, 0);
+        Assert.Equal(171.43f, wares.transform.position.y, 0);
+        Assert.Equal(1, wares.GetComponent<CanvasGroup>().alpha);
+
+        TransferWaresAni.Animate("gold", 20, new Vector2(100, 100));
+        Assert.Equal(new Vector3(100, 100, 0), wares.transform.position);
+        Assert.Equal(Vector3.zero, wares.amount.transform.localScale);
+        Frames(26, 0.05f);
+        Assert.Equal(0.5f, wares.GetComponent<CanvasGroup>().alpha, 2);
+        Assert.Equal(0.41f, wares.amount.transform.localScale.x, 2);
+        Frames(6, 0.05f);
+        Assert.False(wares.gameObject.activeSelf);
+    }
+}
