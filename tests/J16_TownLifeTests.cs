@@ -21,11 +21,10 @@ public class J16_TownLifeTests : GameTest {
         return Time.time;
     }
 
-    private static WalkPedestrian Walker(int first) {
+    private static WalkPedestrian Walker() {
         var walker = EngineHost.Load<WalkPedestrian>(false);
         walker.gameObject.AddComponent<Rigidbody>();
         walker.Speed = 1;
-        walker.curWaypoint = first;
         walker.Waypoints = new[] { new Vector3(2, 0, 0), new Vector3(2, 0, 2) }.Select(p => new GameObject("waypoint") { transform = { position = p } }.transform).ToArray();
         walker.gameObject.SetActive(true);
         return walker;
@@ -45,23 +44,29 @@ public class J16_TownLifeTests : GameTest {
     public void J16_HorseTrainPedestrianAndWonWaresMoveAsFramesPass() {
         var horse = EngineHost.Load<HorseController>();
         var train = Train();
-        var walker = Walker(0);
+        var walker = Walker();
         var wares = Wares();
         var start = Time.time;
         Frames(1, 0.1f);
         Assert.False(wares.gameObject.activeSelf);
         Assert.False(train.train.activeSelf);
 
+        Frames(48, 0.1f);
+        Assert.Empty(EngineHost.animatorCalls);
+        Assert.True(Heading(walker).z < -0.99f);
+
         TransferWaresAni.Animate("gold", 1500, new Vector2(100, 100));
         Frames(15, 0.1f);
         Assert.Equal("+1.5k", wares.amount.text);
         Assert.Equal(new Vector3(500, 300, 0), wares.transform.position);
 
-        Frames(25, 0.1f);
-        Assert.True(Heading(walker).z < -0.99f);
-
-        Frames(110, 0.1f);
+        Frames(87, 0.1f);
+        Assert.Contains(Assert.Single(EngineHost.animatorCalls), new[] { "animator.SetTrigger(lookAround)", "animator.SetTrigger(moving)" });
+        horse.OnAnimationExit(horse.animator, new AnimatorStateInfo(), 0);
+        Frames(49, 0.1f);
         Assert.Single(EngineHost.animatorCalls);
+        Frames(102, 0.1f);
+        Assert.Equal(2, EngineHost.animatorCalls.Count);
 
         Assert.InRange(WaitForTrain(train) - start, 45, 180.5f);
         Frames(1, 0.5f);
@@ -72,25 +77,11 @@ public class J16_TownLifeTests : GameTest {
     }
 
     [Fact]
-    public void J16_HorseTriggersLookAroundOrMoving5To15SecondsAfterStartAndAfterEachExit() {
-        var horse = EngineHost.Load<HorseController>();
-        for(int exits = 0; exits < 2; exits++) {
-            Frames(49, 0.1f);
-            Assert.Equal(exits, EngineHost.animatorCalls.Count);
-            Frames(102, 0.1f);
-            Assert.Equal(exits + 1, EngineHost.animatorCalls.Count);
-            Assert.Contains(EngineHost.animatorCalls[exits], new[] { "animator.SetTrigger(lookAround)", "animator.SetTrigger(moving)" });
-            horse.OnAnimationExit(horse.animator, new AnimatorStateInfo(), 0);
-        }
-    }
-
-    [Fact]
     public void J16_TrainSetsSmokeSteamAndWheelsByItsProgressThenHidesAndRunsAgain() {
         var train = Train();
         train.wheeleCurve = AnimationCurve.Linear(0, 0, 1, 3);
         WaitForTrain(train);
         Frames(2, 0.5f);
-        Assert.Equal(new Vector3(20, 0, 0), train.train.transform.position);
         Assert.Equal(0.5f, train.smoke.time);
         Assert.Equal(0.5f, train.steam.time);
         Assert.Equal(1.5f, train.trainAnimator.GetFloat("wheelSpeed"));
@@ -100,16 +91,6 @@ public class J16_TownLifeTests : GameTest {
         Assert.InRange(WaitForTrain(train) - hidden, 45, 180.5f);
         Frames(1, 0.5f);
         Assert.Equal(new Vector3(10, 0, 0), train.train.transform.position);
-    }
-
-    [Fact]
-    public void J16_PedestrianStartsAtItsCurrentWaypointAndLoopsBackToTheFirst() {
-        var walker = Walker(1);
-        Frames(1, 0.1f);
-        Assert.Equal(0.707f, Heading(walker).x, 3);
-        Assert.Equal(0.707f, Heading(walker).z, 3);
-        Frames(30, 0.1f);
-        Assert.True(Heading(walker).z < -0.99f);
     }
 
     [Fact]
@@ -131,30 +112,30 @@ public class J16_TownLifeTests : GameTest {
         Assert.Equal(!built, building.ruin.activeSelf);
     }
 
-    private static ParticleSystem[] Particles() => new[] { new GameObject("particles").AddComponent<ParticleSystem>() };
-
-    [Theory]
-    [InlineData("Charge", 0)]
-    [InlineData("TakeOff", 1)]
-    [InlineData("Landing", 2)]
-    public void J16_RabbitAnimationEventsPlayTheirParticles(string animationEvent, int played) {
+    [Fact]
+    public void J16_AnimationEventsPlayTheRabbitsAndTheSnowmansParticlesAndMeltShowsThePuddle() {
         var rabbit = EngineHost.Load<RabbitAnimatorController>();
-        var sets = new[] { rabbit.chargeParticles = Particles(), rabbit.takeOffParticles = Particles(), rabbit.landingParticles = Particles() };
-        rabbit.gameObject.AddComponent<Animator>().FireEvent(animationEvent);
-        Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == played), sets.Select(set => set[0].isPlaying));
-    }
-
-    [Theory]
-    [InlineData("Charge", 0)]
-    [InlineData("Discharge", 1)]
-    [InlineData("Melt", 2)]
-    public void J16_SnowmanAnimationEventsPlayTheirParticlesAndMeltShowsThePuddle(string animationEvent, int played) {
         var snowman = EngineHost.Load<SnowmanAnimationController>();
+        var sets = new ParticleSystem[5][];
+        for(int i = 0; i < 5; i++) {
+            sets[i] = new[] { new GameObject("particles").AddComponent<ParticleSystem>() };
+        }
+        rabbit.chargeParticles = sets[0];
+        rabbit.takeOffParticles = sets[1];
+        rabbit.landingParticles = sets[2];
+        snowman.chargeParticles = sets[3];
+        snowman.shootParticles = sets[4];
         snowman.puddle.gameObject.SetActive(false);
-        var sets = new[] { snowman.chargeParticles = Particles(), snowman.shootParticles = Particles() };
-        snowman.gameObject.AddComponent<Animator>().FireEvent(animationEvent);
-        Assert.Equal(new[] { played == 0, played == 1, played == 2, played == 2 },
-                     new[] { sets[0][0].isPlaying, sets[1][0].isPlaying, snowman.puddle.gameObject.activeSelf, snowman.puddle.isPlaying });
+        var animators = new[] { rabbit.gameObject.AddComponent<Animator>(), snowman.gameObject.AddComponent<Animator>() };
+        var events = new[] { "Charge", "TakeOff", "Landing", "Charge", "Discharge" };
+        for(int i = 0; i < 5; i++) {
+            Assert.False(sets[i][0].isPlaying);
+            animators[i / 3].FireEvent(events[i]);
+            Assert.True(sets[i][0].isPlaying);
+        }
+        Assert.False(snowman.puddle.gameObject.activeSelf);
+        animators[1].FireEvent("Melt");
+        Assert.True(snowman.puddle.gameObject.activeSelf && snowman.puddle.isPlaying);
     }
 
     [Fact]

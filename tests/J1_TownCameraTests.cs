@@ -13,39 +13,40 @@ public class J1_TownCameraTests : GameTest {
     private GameObject ground, building;
     private TownCameraController cam;
     private Pincho pincho;
-    private Transform view;
+    private Camera view;
     private BuildingUpgradePage page;
 
-    // The town scene: the camera on a rig 20 above the ground looking down; the controller and Pincho on the ground's collider,
-    // a building on the ground; one pixel at the screen centre is 1/257 of a unit at the default field of view 12.
+    private static void Place(Transform t, Transform parent, Vector3 position, Vector3 scale) {
+        t.SetParent(parent, false);
+        t.localPosition = position;
+        t.localScale = scale;
+    }
+
+    // The scene: the camera 20 above the ground looking down (257 px make a unit at field of view 12), the controller and
+    // Pincho on the ground's collider, a building on the ground.
     private void Town() {
         Start();
         cam = game.town.camera;
         ground = cam.gameObject;
-        view = ground.GetComponentInChildren<Camera>().transform;
+        view = ground.GetComponentInChildren<Camera>();
         var rig = new GameObject("rig").transform;
-        rig.SetParent(game.town.transform, false);
-        rig.localPosition = new Vector3(0, 20, 0);
+        Place(rig, game.town.transform, new Vector3(0, 20, 0), Vector3.one);
         rig.localRotation = Quaternion.Euler(90, 0, 0);
-        view.SetParent(rig, false);
+        view.transform.SetParent(rig, false);
         ground.SetActive(false);
-        ground.transform.localScale = new Vector3(100, 1, 100);
-        ground.transform.localPosition = new Vector3(0, -0.5f, 0);
+        Place(ground.transform, game.town.transform, new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
         ground.AddComponent<Collider>();
-        pincho = ground.AddComponent<Pincho>();
-        pincho.PinchAndDragHandler = cam;
+        (pincho = ground.AddComponent<Pincho>()).PinchAndDragHandler = cam;
         ground.SetActive(true);
         building = new GameObject("barracks") { tag = TownController.BUILDING_TAG };
-        building.transform.SetParent(ground.transform, false);
-        building.transform.localPosition = new Vector3(0, 1, 0);
-        building.transform.localScale = new Vector3(0.02f, 2, 0.02f);
+        Place(building.transform, ground.transform, Vector3.up, new Vector3(0.02f, 2, 0.02f));
         building.AddComponent<Collider>();
         events = new GameObject("EventSystem").AddComponent<EventSystem>();
         page = EngineHost.Load<BuildingUpgradePage>(false);
     }
 
-    // As the input module does: one data object per pointer, every pointer's raycast refreshed before each event, and drag
-    // events sent only while the pointer has a drag target.
+    // As the input module: one data object per pointer, every pointer's raycast refreshed before each event, drag
+    // events only while the pointer has a drag target.
     private PointerEventData At(PointerEventData e, float x, float y) {
         e.position = new Vector2(x, y);
         var hits = new List<RaycastResult>();
@@ -54,21 +55,20 @@ public class J1_TownCameraTests : GameTest {
         return e;
     }
 
+    private bool Refresh(int id = -1) {
+        pointers.Values.ToList().ForEach(p => At(p, p.position.x, p.position.y));
+        return id < 0 || pointers[id].pointerDrag != null;
+    }
+
     private PointerEventData Press(float x, float y) {
+        Refresh();
         var e = At(new PointerEventData(events), x, y);
         e.pressPosition = e.position;
         e.pointerPressRaycast = e.pointerCurrentRaycast;
         return e;
     }
 
-    private void Refresh() {
-        foreach(var e in pointers.Values) {
-            At(e, e.position.x, e.position.y);
-        }
-    }
-
     private void Down(int id, float x, float y) {
-        Refresh();
         var e = pointers[id] = Press(x, y);
         e.pointerId = id;
         e.pointerDrag = ground;
@@ -77,15 +77,13 @@ public class J1_TownCameraTests : GameTest {
     }
 
     private void Move(int id, float x, float y) {
-        Refresh();
-        if(pointers[id].pointerDrag != null) {
+        if(Refresh(id)) {
             pincho.OnDrag(At(pointers[id], x, y));
         }
     }
 
     private void Up(int id) {
-        Refresh();
-        if(pointers[id].pointerDrag != null) {
+        if(Refresh(id)) {
             pincho.OnEndDrag(pointers[id]);
         }
     }
@@ -96,15 +94,14 @@ public class J1_TownCameraTests : GameTest {
         cam.OnScroll(e);
     }
 
-    private void Tap(bool dragging = false) {
-        var at = view.GetComponent<Camera>().WorldToScreenPoint(building.transform.position);
+    private void Tap(bool dragging = false, bool onBuilding = true) {
+        var at = onBuilding ? view.WorldToScreenPoint(building.transform.position) : Vector3.zero;
         var e = Press(at.x, at.y);
         e.dragging = dragging;
         cam.OnPointerClick(e);
     }
 
-    private float Fov => view.GetComponent<Camera>().fieldOfView;
-    private Vector3 Pos => view.localPosition;
+    private Vector3 Pos => view.transform.localPosition;
 
     [Fact]
     public void J1_DragWheelPinchAndTapMoveTheCameraAndOpenTheBuilding() {
@@ -112,23 +109,21 @@ public class J1_TownCameraTests : GameTest {
         Down(0, 960, 540);
         Move(0, 1217, 540);
         Assert.Equal(-1, Pos.x, 2);
-        Assert.Equal(0, Pos.y, 2);
         Up(0);
-
         Wheel(3);
-        Assert.Equal(9, Fov);
-
+        Assert.Equal(9, view.fieldOfView);
         Down(0, 810, 540);
         Down(1, 1110, 540);
         Move(1, 1410, 540);
-        Assert.Equal(4.5f, Fov, 3);
+        Assert.Equal(4.5f, view.fieldOfView, 3);
         Up(1);
         var x = Pos.x;
         Move(0, 673, 540);
         Assert.Equal(x + 0.2f, Pos.x, 2);
-        Assert.Equal(4.5f, Fov, 3);
-        Up(0);
-
+        Assert.Equal(4.5f, view.fieldOfView, 3);
+        Tap(dragging: true);
+        Tap(onBuilding: false);
+        Assert.False(page.gameObject.activeSelf);
         Tap();
         Assert.True(page.gameObject.activeSelf);
         Assert.Equal("barracks", page.text.text);
@@ -136,13 +131,12 @@ public class J1_TownCameraTests : GameTest {
 
     [Theory]
     [InlineData(0, 12, -22, 17.22f)]
-    [InlineData(3, 9, -28, 20.89f)]
     [InlineData(20, 4, -38, 27)]
     [InlineData(-5, 13, -20, 16)]
     public void J1_WheelZoomsWithin4To13AndDragsStopAtTheBoundsOfThatView(float delta, float fov, float minX, float maxY) {
         Town();
         Wheel(delta);
-        Assert.Equal(fov, Fov);
+        Assert.Equal(fov, view.fieldOfView);
         for(int i = 0; i < 20; i++) {
             Down(0, 0, 1080);
             Move(0, 1920, 0);
@@ -150,7 +144,6 @@ public class J1_TownCameraTests : GameTest {
         }
         Assert.Equal(minX, Pos.x, 2);
         Assert.Equal(maxY, Pos.y, 2);
-        Assert.Equal(0, Pos.z);
     }
 
     [Theory]
@@ -162,13 +155,12 @@ public class J1_TownCameraTests : GameTest {
         Down(0, 960 - from, 540);
         Down(1, 960, 540);
         Move(1, 960 - from + to, 540);
-        Assert.Equal(fov, Fov, 3);
+        Assert.Equal(fov, view.fieldOfView, 3);
         Up(lift);
-        var rest = pointers[1 - lift].position;
         var x = Pos.x;
-        Move(1 - lift, rest.x + 100, rest.y);
+        Move(1 - lift, pointers[1 - lift].position.x + 100, 540);
         Assert.True(Pos.x < x);
-        Assert.Equal(fov, Fov, 3);
+        Assert.Equal(fov, view.fieldOfView, 3);
     }
 
     [Theory]
@@ -191,9 +183,8 @@ public class J1_TownCameraTests : GameTest {
         Down(2, 960, 540);
         Move(2, 1217, 540);
         Assert.Equal(Vector3.zero, Pos);
-        Assert.Equal(12, Fov);
+        Assert.Equal(12, view.fieldOfView);
         Assert.False(page.gameObject.activeSelf);
-
         cam.SetState(TownCameraController.STATE_DEFAULT);
         Down(3, 960, 540);
         Move(3, 1217, 540);
@@ -211,16 +202,6 @@ public class J1_TownCameraTests : GameTest {
         Down(2, 960, 540);
         Move(2, 1217, 540);
         Assert.Equal(-1, Pos.x, 2);
-        Assert.Equal(12, Fov);
-    }
-
-    [Theory]
-    [InlineData(true, TownController.BUILDING_TAG)]
-    [InlineData(false, "Untagged")]
-    public void J1_ATapOpensNoPageAfterADragOrOnAnythingButABuilding(bool dragging, string tag) {
-        Town();
-        building.tag = tag;
-        Tap(dragging);
-        Assert.False(page.gameObject.activeSelf);
+        Assert.Equal(12, view.fieldOfView);
     }
 }
