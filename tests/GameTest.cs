@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable {
                 UnityEngine.Object.Destroy(t.gameObject);
             }
         }
+        PlayerPrefs.DeleteAll();
         EngineHost.logs.Clear();
         EngineHost.openedUrls.Clear();
         EngineHost.playedSounds.Clear();

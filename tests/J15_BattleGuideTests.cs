@@ -28,7 +28,6 @@ public class J15_BattleGuideTests : GameTest {
 
     [Fact]
     public void J15_IntroGuideStepsForwardAndBackAndResolvesOnClose() {
-        PlayerPrefs.DeleteKey("intro");
         server.Models["user"]["tutorial"] = new JArray();
         server.Models["i18n"]["texts"]["battleGuide.trooper.title"] = "Trooper";
         server.Models["i18n"]["texts"]["battleGuide.trooper.battle"] = "Trooper in battle";
@@ -48,7 +47,6 @@ public class J15_BattleGuideTests : GameTest {
         Assert.False(game.intro.IsRunning() || guide.gameObject.activeSelf);
         Assert.Equal("ModifyUserSystem", server.received.Last().Key);
         Assert.Contains("intro", server.received.Last().Value.ToString());
-        PlayerPrefs.DeleteKey("intro");
     }
 
     [Fact]

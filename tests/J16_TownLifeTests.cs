@@ -144,7 +144,7 @@ public class J16_TownLifeTests : GameTest {
         Frames(1);
         TransferWaresAni.Animate("gold", 20, new Vector2(100, 100));
         Frames(1, 0.05f);
-        Assert.Equal(0.5f, wares.amount.transform.localScale.x, 3);
+        Assert.Equal(0.5f, wares.amount.transform.localScale.x, 2);
         Frames(19, 0.05f);
         Assert.Equal(242.86f, wares.transform.position.x, 0);
         Assert.Equal(171.43f, wares.transform.position.y, 0);

@@ -145,7 +145,6 @@ public class J8_TutorialTests : GameTest {
     [Fact]
     public void QuestPanelStaysHiddenWhileTheIntroRuns() {
         server.Models["user"]["tutorial"] = new JArray();
-        DataStore.DeleteKey("intro");
         var guide = EngineHost.Load<BattleGuide>(false);
         Start();
         Assert.True(game.intro.IsRunning());

@@ -13,7 +13,7 @@ namespace UnityEngine {
 
         public static void Frame(float deltaTime = 0.02f) {
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
+            Time.now += deltaTime;
             foreach (var r in Object.FindObjectsOfType<Rigidbody>()) {
                 r.transform.position += r.velocity * deltaTime;
             }

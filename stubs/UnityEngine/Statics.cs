@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public static class Time {
-        public static float time { get; internal set; }
+        internal static double now;
+        public static float time => (float)now;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime => deltaTime;
     }
@@ -42,6 +43,7 @@ namespace UnityEngine {
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteKey(string key) => prefs.Remove(key);
+        public static void DeleteAll() => prefs.Clear();
 
         public static void Save() {
         }
