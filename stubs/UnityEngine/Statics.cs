@@ -7,7 +7,6 @@ namespace UnityEngine {
         internal static double now;
         public static float time => (float)now;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime => deltaTime;
     }
 
     public static class Screen {
