@@ -105,9 +105,13 @@ public class J16_TownLifeTests : GameTest {
     [InlineData(-1, false)]
     [InlineData(0, false)]
     [InlineData(2, true)]
-    public void J16_BuildingShowsBuiltAboveLevel0ElseRuin(int level, bool built) {
-        var building = EngineHost.Load<SimpleBuildingController>();
-        building.SetLevel(level);
+    public void J16_BuildingShowsBuiltAboveLevel0ElseRuinByTheTownsLevel(int level, bool built) {
+        server.Models["town"]["buildings"]["barracks"]["level"] = level;
+        var building = EngineHost.Load<SimpleBuildingController>(false);
+        building.name = "barracks";
+        building.transform.SetParent(Start().town.transform);
+        building.gameObject.SetActive(true);
+        new mercApp.core.actions.LoadGame().Run();
         Assert.Equal(built, building.built.activeSelf);
         Assert.Equal(!built, building.ruin.activeSelf);
     }

@@ -1,4 +1,5 @@
 using battle;
+using mercApp.models;
 using mercApp.scene;
 using mercApp.scene.ui;
 using prefabs;
@@ -23,6 +24,29 @@ namespace mercApp.town
         protected override void DoInit()
         {
             camera.SetState(TownCameraController.STATE_DEFAULT);
+        }
+
+        private void OnEnable()
+        {
+            Town.Changed += OnTownChanged;
+        }
+
+        private void OnDisable()
+        {
+            Town.Changed -= OnTownChanged;
+        }
+
+        /// <summary>
+        /// Each building of the town shows its level; its object is named by its building type.
+        /// </summary>
+        private void OnTownChanged()
+        {
+            foreach (var building in GetComponentsInChildren<SimpleBuildingController>(true)) {
+                Town.Building data;
+                if (Models.town.buildings.TryGetValue(building.name, out data)) {
+                    building.SetLevel(data.level);
+                }
+            }
         }
 
         public override ACameraController GetCamera()
