@@ -71,7 +71,7 @@ public class TransferWaresAni : MonoBehaviour {
 			amount.transform.localScale = Vector2.Lerp(SCALE_POPUP, SCALE_MOVE, (time - POPUP_START) / POPUP_DURATION);
 		}
 		// Wares travel towards target
-		if(time > MOVE_START) {
+		if(time > MOVE_START && time < MOVE_END) {
 			amount.transform.localScale = Vector2.Lerp(SCALE_MOVE, SCALE_FADE, (time - MOVE_START) / MOVE_DURATION);
 			transform.position = Vector2.Lerp(_origin, _target, (time - MOVE_START) / MOVE_DURATION);
 		}

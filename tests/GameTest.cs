@@ -34,10 +34,7 @@ public abstract class GameTest : IDisposable {
             }
         }
         PlayerPrefs.DeleteAll();
-        EngineHost.logs.Clear();
-        EngineHost.openedUrls.Clear();
-        EngineHost.playedSounds.Clear();
-        EngineHost.animatorCalls.Clear();
+        EngineHost.Reset();
         server.Dispose();
     }
 }

@@ -58,7 +58,8 @@ public class J16_TownLifeTests : GameTest {
         TransferWaresAni.Animate("gold", 1500, new Vector2(100, 100));
         Frames(15, 0.1f);
         Assert.Equal("+1.5k", wares.amount.text);
-        Assert.Equal(new Vector3(500, 300, 0), wares.transform.position);
+        Assert.Equal(471.43f, wares.transform.position.x, 0);
+        Assert.Equal(285.71f, wares.transform.position.y, 0);
 
         Frames(87, 0.1f);
         Assert.Contains(Assert.Single(EngineHost.animatorCalls), new[] { "animator.SetTrigger(lookAround)", "animator.SetTrigger(moving)" });

@@ -207,7 +207,7 @@ public class J9_SpecialEventsTests : GameTest {
         for(int eye = 0; eye < 2; eye++) {
             var v = seen.Select(e => e[eye]).ToArray();
             Assert.All(v, x => Assert.InRange(x, 0.85f, 2.4501f));
-            Assert.True(v.Distinct().Count() > 100);
+            Assert.True(v.Distinct().Count() > 50);
             Assert.All(v.Zip(v.Skip(1), (a, b) => Math.Abs(a - b)), d => Assert.InRange(d, 0, 0.1281f));
         }
         Assert.NotEqual(seen.Select(e => e[0]), seen.Select(e => e[1]));

@@ -114,8 +114,8 @@ namespace RSG {
     }
 
     public class PromiseTimer : IPromiseTimer {
-        private readonly List<(float start, Func<TimeData, bool> predicate, Promise promise)> _waits = new List<(float, Func<TimeData, bool>, Promise)>();
-        private float _time;
+        private readonly List<(double start, Func<TimeData, bool> predicate, Promise promise)> _waits = new List<(double, Func<TimeData, bool>, Promise)>();
+        private double _time;
 
         public IPromise WaitFor(float seconds) => WaitUntil(t => t.elapsedTime >= seconds);
 
@@ -128,7 +128,7 @@ namespace RSG {
         public void Update(float deltaTime) {
             _time += deltaTime;
             foreach (var wait in _waits.ToArray()) {
-                if (wait.predicate(new TimeData { elapsedTime = _time - wait.start })) {
+                if (wait.predicate(new TimeData { elapsedTime = (float)(_time - wait.start) })) {
                     _waits.Remove(wait);
                     wait.promise.Resolve();
                 }

@@ -11,6 +11,16 @@ namespace UnityEngine {
         public static readonly List<string> animatorCalls = new List<string>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 
+        // A new start of the program: the clock at 0, no coroutines, nothing recorded.
+        public static void Reset() {
+            Time.now = 0;
+            coroutines.Clear();
+            openedUrls.Clear();
+            playedSounds.Clear();
+            logs.Clear();
+            animatorCalls.Clear();
+        }
+
         public static void Frame(float deltaTime = 0.02f) {
             Time.deltaTime = deltaTime;
             Time.now += deltaTime;
