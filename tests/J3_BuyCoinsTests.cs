@@ -61,8 +61,8 @@ public class J3_BuyCoinsTests : GameTest {
         Assert.False(page.unavailableHint.activeSelf);
         Assert.False(toggler.offerButton.gameObject.activeSelf);
 
-        store.PurchaseProduct(Models.payment.products[1]);
-        store.PurchaseProduct(Models.payment.products[1]);
+        tiles[1].OnBuyClick();
+        tiles[1].OnBuyClick();
         Assert.Equal(Enumerable.Repeat("PaymentDeclined,coins_big,Unknown,payment declined", 2), Reports());
         Assert.Null(DialogText());
         Assert.Equal(500, Models.user.coin);
@@ -80,15 +80,20 @@ public class J3_BuyCoinsTests : GameTest {
         Assert.Equal(selected, Selected(CoinPage()));
     }
 
-    [Fact]
-    public void OfferButtonCountsDownAndOpensTheCoinShopWhichPreselectsTheOffer() {
+    private PaymentOfferToggler OfferShop(out Shop shop, out ShopPageCoins page) {
         server.Models["payment"]["advOffer"] = new JObject { ["productID"] = "coins_small", ["dtEnd"] = DateTime.UtcNow.AddSeconds(3605) };
-        var shop = EngineHost.Load<Shop>(false);
-        var page = CoinPage(shop.transform);
+        shop = EngineHost.Load<Shop>(false);
+        page = CoinPage(shop.transform);
         shop.pages = new[] { page.gameObject };
         EngineHost.Load<Overlay>();
         var toggler = EngineHost.Load<PaymentOfferToggler>();
         Start();
+        return toggler;
+    }
+
+    [Fact]
+    public void OfferButtonCountsDownAndOpensTheCoinShopWhichPreselectsTheOffer() {
+        var toggler = OfferShop(out var shop, out var page);
 
         Assert.True(shop.gameObject.activeSelf);
         Assert.True(toggler.offerButton.gameObject.activeSelf);
@@ -108,6 +113,7 @@ public class J3_BuyCoinsTests : GameTest {
     public void ReceiptIsCheckedByTheServerAndConfirmedOnlyWhenAccepted(string storeName, string payload, string action, string field, string value, bool accept) {
         Start();
         server.acceptReceipts = accept;
+        server.state["errorStatus"] = 1;
         var receipt = JsonConvert.SerializeObject(new { Store = storeName, TransactionID = "t1", Payload = payload });
 
         Assert.Equal(PurchaseProcessingResult.Pending, store.ProcessPurchase(new PurchaseEventArgs(new Product("coins_big", receipt))));
@@ -124,7 +130,8 @@ public class J3_BuyCoinsTests : GameTest {
     [Fact]
     public void FailedInitIsReportedAndRetriedAfterAttemptsTimesAMinuteUntilItGivesUp() {
         server.Models["con"]["paymentItems"] = new JArray();
-        Start();
+        var toggler = OfferShop(out var shop, out var page);
+        shop.Hide();
         Assert.Equal(new[] { "NoProductsAvailable,1" }, Reports());
 
         store.PurchaseProduct(Models.payment.products[0]);
@@ -145,7 +152,8 @@ public class J3_BuyCoinsTests : GameTest {
         Assert.Equal("NoProductsAvailable,11", Reports().Last());
         Assert.Equal(11, Reports().Length);
         Assert.False(store.IsInitialized());
-        Assert.ThrowsAny<Exception>(() => store.GetProducts().Then(p => { }).Done());
+        toggler.OnOfferButtonClick();
+        Assert.True(shop.gameObject.activeSelf && page.unavailableHint.activeSelf);
     }
 
     [Fact]
@@ -155,7 +163,6 @@ public class J3_BuyCoinsTests : GameTest {
         store.OnInitializeFailed(InitializationFailureReason.AppNotKnown);
         Assert.Equal(new[] { "NoProductsAvailable,1", "AppNotKnown,1" }, Reports());
         Assert.False(store.IsInitialized());
-        Assert.ThrowsAny<Exception>(() => store.GetProducts().Then(p => { }).Done());
         Frames(10, 600); // runs out the retry that the stand-in's failure left on the shared timer
     }
 

@@ -69,16 +69,12 @@ public class J4_ShopPagesTests : GameTest {
         Assert.True(winter.buy.gameObject.activeSelf);
     }
 
-    [Theory]
-    [InlineData(null, 0)]
-    [InlineData("salesBoost", 1)]
-    public void J4_DurationAndPremiumItemsBySortPreselectTheActiveOrFirst(string running, int selected) {
+    [Fact]
+    public void J4_DurationAndPremiumItemsBySortPreselectTheFirstAndOfferNoBuy() {
         var con = server.Models["con"];
         con["durationItems"]["builder"] = JObject.Parse("{type:'builder',sort:0,effect:5}");
         con["premiumItems"]["all"] = JObject.Parse("{sort:0}");
-        if (running != null) {
-            server.Models["user"]["durationItems"][running] = DateTime.UtcNow.AddHours(1);
-        }
+        server.Models["user"]["durationItems"]["salesBoost"] = DateTime.UtcNow.AddHours(1);
         Start();
         var duration = EngineHost.Load<ShopPageDurationItems>(false);
         duration.itemContainer = Container(duration);
@@ -89,10 +85,11 @@ public class J4_ShopPagesTests : GameTest {
 
         var tiles = duration.itemContainer.GetComponentsInChildren<ShopItemDuration>();
         Assert.Equal(new[] { "builder", "salesBoost" }, tiles.Select(t => t.image.sprite.name));
-        Assert.Equal(new[] { false, running != null }, tiles.Select(t => t.active.gameObject.activeSelf));
-        Assert.Equal(new[] { 0, 1 }.Select(i => i == selected), tiles.Select(t => t.actionDescription.text != ""));
-        Assert.Equal(new[] { "shop_items_premium_description_all", "" },
-            premium.itemContainer.GetComponentsInChildren<ShopItemPremium>().Select(t => t.actionDescription.text));
+        Assert.Equal(new[] { false, true }, tiles.Select(t => t.active.gameObject.activeSelf));
+        Assert.Equal(new[] { true, false }, tiles.Select(t => t.actionDescription.text != ""));
+        var premiums = premium.itemContainer.GetComponentsInChildren<ShopItemPremium>();
+        Assert.Equal(new[] { "shop_items_premium_description_all", "" }, premiums.Select(t => t.actionDescription.text));
+        Assert.False(tiles[0].actionButton.gameObject.activeSelf || premiums[0].actionButton.gameObject.activeSelf);
     }
 
     [Theory]

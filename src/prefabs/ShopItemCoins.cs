@@ -1,4 +1,5 @@
 using mercApp.models.payment;
+using scene;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +24,10 @@ namespace prefabs {
                     item.highlight.color = item == this ? SELECTED_COLOR : Color.white;
                 }
             }
+        }
+
+        public void OnBuyClick() {
+            GameController.instance.payment.PurchaseProduct(_model.GetProduct());
         }
 
         public ISealPaymentProductModel GetModel() {

@@ -31,7 +31,7 @@ namespace prefabs {
         }
 
         public override bool HasAction() {
-            return true;
+            return false;
         }
 
         public override Sprite GetActionIcon() {

@@ -25,7 +25,7 @@ namespace prefabs {
         }
 
         public override bool HasAction() {
-            return true;
+            return false;
         }
 
         public override Sprite GetActionIcon() {

@@ -75,7 +75,7 @@ namespace GameServer {
             case "PayApplePayment":
             case "PayGooglePayment":
             case "PayAmazonPayment":
-                return acceptReceipts ? Ok(null) : Error("payment.refused");
+                return acceptReceipts ? Ok(null) : Error("payment.refused", 2);
             case "AddCredentials":
                 if (state["takenEmails"]?.Any(e => (string)e == (string)a["email"]) == true) {
                     return Error("credentials.emailTaken");
@@ -201,8 +201,8 @@ namespace GameServer {
             return new JObject { ["statusCode"] = 1, ["models"] = models, ["events"] = events, ["result"] = result };
         }
 
-        private JObject Error(string msgKey) {
-            return new JObject { ["statusCode"] = (int?)state["errorStatus"] ?? 2, ["msg"] = (string)Models["i18n"]["texts"][msgKey] ?? msgKey };
+        private JObject Error(string msgKey, int? status = null) {
+            return new JObject { ["statusCode"] = status ?? (int?)state["errorStatus"] ?? 2, ["msg"] = (string)Models["i18n"]["texts"][msgKey] ?? msgKey };
         }
 
         public void Dispose() {

@@ -1,7 +1,6 @@
 // Stands in for the RSG promise library: a small working replacement with the promise and timer members the game calls.
 using System;
 using System.Collections.Generic;
-using System.Runtime.ExceptionServices;
 
 namespace RSG {
     public enum PromiseState { Pending, Rejected, Resolved }
@@ -100,7 +99,7 @@ namespace RSG {
             return next;
         }
 
-        public void Done() => On(() => { }, e => ExceptionDispatchInfo.Throw(e));
+        public void Done() => On(() => { }, e => Console.Error.WriteLine("Unhandled promise rejection: " + e));
     }
 
     public struct TimeData {

@@ -6,5 +6,7 @@ namespace mercApp.core.payment {
         bool IsInitialized();
 
         IPromise<ISealPaymentProductModel[]> GetProducts();
+
+        void PurchaseProduct(PaymentProductModel product);
     }
 }

@@ -8,5 +8,7 @@ public interface ISealPaymentProductModel {
     string GetLocalizedPrice();
 
     PaymentLabelType GetPaymentLabelType();
+
+    PaymentProductModel GetProduct();
 }
 }
