@@ -39,14 +39,16 @@ public class J7_ServerResponseTests : GameTest {
     [Fact]
     public void J7_ResponseEventsShowTheirPopupsInTurn() {
         server.Models["user"]["xmasEvent"] = JObject.Parse("{stars:7,starsNeeded:10}");
-        Scene("[{type:'RankUpEvent',data:{newRank:3}},{type:'XmasTokenEvent',data:{xmasStars:2}}]",
+        Scene("[{type:'RankUpEvent',data:{newRank:3}},{type:'XmasTokenEvent',data:{xmasStars:2}},{type:'XmasTokenEvent',data:{xmasStars:4}},{type:'XmasTokenEvent',data:{xmasStars:5}}]",
               "{'rankUp.header':'Rank {rank}','rank_3':'Captain','xmasEvent.text':'{stars}, {needed}','xmasEvent.needed':'{needed} to go','xmasEvent.stars.number.pl':'{num} stars'}");
 
         Assert.Equal("RankUpFeedback:Rank Captain;Alice reached a new rank.;questReward.caption: trooper x 60 nowInInventory;ranks/3", Describe(Shown()));
         Assert.Equal(1, EngineHost.playedSounds.Count(s => s == "sounds/feedback"));
-        Feedback.Next();
-        Assert.Equal("XmasTokenFeedback:2 stars, 3 stars to go", Describe(Shown()));
-        Assert.Equal(2, EngineHost.playedSounds.Count(s => s == "sounds/feedback"));
+        foreach (var stars in new[] { 2, 4, 5 }) {
+            Feedback.Next();
+            Assert.Equal("XmasTokenFeedback:" + stars + " stars, 3 stars to go", Describe(Shown()));
+        }
+        Assert.Equal(4, EngineHost.playedSounds.Count(s => s == "sounds/feedback"));
         Feedback.Next();
         Assert.Null(Shown());
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using mercApp.core.serverEvent;
 using mercApp.tutorial;
 using prefabs.ui.overlay.animated;
+using UnityEngine;
 using Object = UnityEngine.Object;
 
 namespace prefabs {
@@ -10,6 +11,7 @@ namespace prefabs {
         private static readonly Dictionary<Type, AbstractFeedback> _prefabs = new Dictionary<Type, AbstractFeedback>();
         private static readonly Queue<AbstractFeedback> _queue = new Queue<AbstractFeedback>();
         private static AbstractFeedback _current;
+        private static Transform _waiting;
         private static bool _listening;
 
         public static void Listen() {
@@ -47,7 +49,7 @@ namespace prefabs {
                 _current = _queue.Dequeue();
             }
             if (_current != null) {
-                _current.transform.SetParent(_current.transform.parent.parent, false);
+                _current.transform.SetParent(_prefabs[_current.GetType()].transform.parent, false);
                 _current.gameObject.SetActive(true);
             }
         }
@@ -70,17 +72,25 @@ namespace prefabs {
 
         public static void Message(string text) {
             var prefab = Prefab<MessageFeedback>();
-            var popup = Object.Instantiate(prefab, prefab.transform);
+            var popup = Object.Instantiate(prefab, Waiting());
             popup.SetData(text, null);
             Enqueue(popup);
         }
 
         /// <summary>
-        /// A popup waits under its inactive prefab, so one that activates itself in its init stays
-        /// hidden and silent until Show moves it beside the prefab.
+        /// A popup waits under an inactive holder, so one that activates itself in its init stays
+        /// hidden and silent until Show moves it beside its prefab.
         /// </summary>
         private static void Add<TEvent>(AbstractFeedback<TEvent> prefab, TEvent e) where TEvent : IServerEvent {
-            Enqueue(Object.Instantiate(prefab, prefab.transform).InitFromEvent(e));
+            Enqueue(Object.Instantiate(prefab, Waiting()).InitFromEvent(e));
+        }
+
+        private static Transform Waiting() {
+            if (_waiting == null) {
+                _waiting = new GameObject("waiting feedback").transform;
+                _waiting.gameObject.SetActive(false);
+            }
+            return _waiting;
         }
 
         private static void Enqueue(AbstractFeedback popup) {
@@ -100,7 +110,7 @@ namespace prefabs {
                 foreach (var step in _steps) {
                     if (!step.IsCompleted() && step.Init()) {
                         var prefab = Prefab<TutorialFeedback>();
-                        var popup = Object.Instantiate(prefab, prefab.transform);
+                        var popup = Object.Instantiate(prefab, Waiting());
                         popup.SetData(step);
                         Enqueue(popup);
                     }
