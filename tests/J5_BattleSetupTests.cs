@@ -163,15 +163,13 @@ public class J5_BattleSetupTests : GameTest {
 
     [Fact]
     public void BoosterPage_CostIsCoinTimesCountAndBuyHandsTheCountOn() {
-        Start();
+        var start = Start().battle.battleStart;
         var page = EngineHost.Load<BattleBoosterPage>(false);
         page.slider.maxValue = 10;
         page.slider.onValueChanged.AddListener(v => page.OnSliderChange());
         page.input.onValueChanged.AddListener(s => page.OnInputChange());
-        var controller = new BoosterController();
-        var booster = new Constants.BoosterItem { title = "Medic", coin = 50 };
-        controller.ShowBoosterPage(booster);
-        Assert.Equal("1 50 Medic", page.input.text + " " + page.coinAmount.text + " " + page.GetTitle());
+        start.OnBoosterClick("power");
+        Assert.Equal("1 50 Power", page.input.text + " " + page.coinAmount.text + " " + page.GetTitle());
 
         page.input.text = "3";
         Assert.Equal("3 150", page.slider.value + " " + page.coinAmount.text);
@@ -179,7 +177,7 @@ public class J5_BattleSetupTests : GameTest {
         page.input.text = "99";
         Assert.Equal("10 500", page.input.text + " " + page.coinAmount.text);
         page.OnBuyBoosterClick();
-        Assert.Equal(13, controller.counts[booster]);
+        Assert.Equal(13, start.boosters.counts[Models.con.boosterItems["power"]]);
         Assert.True(page.btnSubmit.interactable);
     }
 }

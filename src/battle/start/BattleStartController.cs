@@ -1,3 +1,4 @@
+using mercApp.models;
 using mercApp.models.types;
 using prefabs;
 
@@ -9,6 +10,7 @@ namespace battle.start
     public class BattleStartController : AUnitSetupController<StartPositionController>
     {
         public BattleTargetModel target;
+        public readonly BoosterController boosters = new BoosterController();
 
         protected override string unitClass
         {
@@ -21,6 +23,14 @@ namespace battle.start
         public void OnPositionClick(StartPositionController position)
         {
             Window.Show<BattleStartUnitPage>(p => p.SetData(this, position, GetUnit(position), GetFreeUnits()));
+        }
+
+        /// <summary>
+        /// Called via unity event when a booster button is tapped.
+        /// </summary>
+        public void OnBoosterClick(string boosterType)
+        {
+            boosters.ShowBoosterPage(Models.con.boosterItems[boosterType]);
         }
     }
 }

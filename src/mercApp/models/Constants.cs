@@ -9,6 +9,7 @@ public class Constants : ChangeEventSource<Constants> {
     public Dictionary<string, Outpost> outposts;
     public Dictionary<string, Unit> units;
     public Dictionary<string, SkinItem> skinItems;
+    public Dictionary<string, BoosterItem> boosterItems;
     public Dictionary<string, string> battleUnit2defenseUnit;
     public Game game;
     public Dictionary<int, AvatarItem> avatarItems;
