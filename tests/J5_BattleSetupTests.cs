@@ -28,14 +28,15 @@ public class J5_BattleSetupTests : GameTest {
     }
 
     static T Position<T>(Component setup) where T : Component {
-        var p = new GameObject("position").AddComponent<T>();
+        var p = EngineHost.Load<T>();
         p.transform.SetParent(setup.transform, false);
         return p;
     }
 
     static StartPositionController StartPosition(Component setup, int index) {
         var p = Position<StartPositionController>(setup);
-        p.con = new Constants.BattlePosition { position = index, effectValue = 20 };
+        p.con.position = index;
+        p.con.effectValue = 20;
         return p;
     }
 
@@ -95,7 +96,6 @@ public class J5_BattleSetupTests : GameTest {
         page.damageMatrix.icons = Icons("rifleman", "sniper");
         var guide = EngineHost.Load<BattleGuide>(false);
         var position = Position<DefensePositionController>(defense);
-        position.con = new Constants.BattlePosition();
         defense.OnPositionClick(position);
         Assert.Equal(new[] { 1f, 5f, 1f }, new[] { page.slider.minValue, page.slider.maxValue, page.slider.value });
         page.slider.value = 2;

@@ -70,7 +70,7 @@ namespace UnityEngine {
             return c;
         }
 
-        // Gives each null GameObject field a child object, each null asset field a blank placeholder, and each null component field the component of that type on the path it was reached by (as a prefab wires
+        // Gives each null GameObject field a child object, each null asset field a blank placeholder, each null [Serializable] plain class field a new instance, and each null component field the component of that type on the path it was reached by (as a prefab wires
         // them to each other), else its own child object holding a new component of the field's type.
         static Component Fill(GameObject g, Type type, List<Component> path) {
             if (type.IsAssignableFrom(typeof(RectTransform))) {
@@ -87,6 +87,8 @@ namespace UnityEngine {
                     var asset = (Object)Activator.CreateInstance(f.FieldType);
                     asset.name = f.Name;
                     f.SetValue(c, asset);
+                } else if (f.FieldType.IsClass && f.FieldType.IsSerializable && !f.FieldType.IsSubclassOf(typeof(Object)) && f.FieldType.GetConstructor(Type.EmptyTypes) != null && f.GetValue(c) == null) {
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 } else if (path.Count < 6 && typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.GetValue(c) == null) {
                     var found = path.Find(f.FieldType.IsInstanceOfType);
                     if (found == null) {

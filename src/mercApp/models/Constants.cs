@@ -141,6 +141,7 @@ public class Constants : ChangeEventSource<Constants> {
         public string name;
     }
 
+    [System.Serializable]
     public class BattlePosition {
         public int position;
         public int effectValue;
