@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using mercApp.models;
 using Newtonsoft.Json.Linq;
 using prefabs;
 using prefabs.battleGuide;
@@ -64,7 +62,7 @@ public class J15_BattleGuideTests : GameTest {
     [Theory]
     [InlineData("guard", "rifleman")]
     [InlineData("rifleman", "rifleman")]
-    [InlineData("sniper", "sniper")]
+    [InlineData("cannon", "cannon")]
     public void ShowUnitChapter_OffenseAndDefenseOpenOneGuideType(string unitType, string guideType) {
         Start();
         LoadGuide();
@@ -73,14 +71,14 @@ public class J15_BattleGuideTests : GameTest {
     }
 
     [Fact]
-    public void Chapters_OnePerOpenedGuideTypeWithStepTextsFromI18n() {
+    public void Chapters_ShootingRangeOrInfoStrengthAndBattleWithTheModelOfTheKey() {
         Start();
-        var opened = Models.con.units.Keys.Select(BattleGuideUnit.FindTypeByOffenseAndDefense).Append("trooper").Distinct();
-        Assert.All(opened, type => Assert.Equal(new[] { false, false, true }, BattleGuideScenario.FindChapter(type).steps.Select(s => s.Is3D)));
+        var cannon = BattleGuideScenario.FindChapter("cannon");
+        Assert.Equal(new[] { "battleGuide.cannon.info", "battleGuide.cannon.strength", "battleGuide.cannon.battle" }, cannon.steps.Select(s => s.text));
+        Assert.Equal(new[] { null, null, "cannon" }, cannon.steps.Select(s => s.model));
 
         var range = BattleGuideScenario.FindChapter("shootingrange");
         Assert.Equal(new[] { "battleGuide.shootingrange.info", "battleGuide.shootingrange.units" }, range.steps.Select(s => s.text));
         Assert.DoesNotContain(range.steps, s => s.Is3D);
-        Assert.Throws<InvalidOperationException>(() => BattleGuideScenario.FindChapter("barracks"));
     }
 }

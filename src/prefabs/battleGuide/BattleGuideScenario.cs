@@ -1,10 +1,9 @@
-using System.Linq;
 using mercApp.models;
 
 namespace prefabs.battleGuide {
     /// <summary>
-    /// The guide's chapters as they ship with the game: one per guide type that the game opens (the
-    /// units and the shooting range). Titles and step texts are i18n keys.
+    /// The guide's chapters: the shooting range's, and for any other key (a unit's guide type) info,
+    /// strength and battle with the 3D model named after the key. Titles and step texts are i18n keys.
     /// </summary>
     public class BattleGuideScenario {
         public class Chapter {
@@ -39,15 +38,13 @@ namespace prefabs.battleGuide {
             }
         }
 
-        private static readonly Chapter[] CHAPTERS = {
-            new Chapter("trooper", new Step("battleGuide.trooper.info"), new Step("battleGuide.trooper.strength"), new Step("battleGuide.trooper.battle", "trooper")),
-            new Chapter("rifleman", new Step("battleGuide.rifleman.info"), new Step("battleGuide.rifleman.strength"), new Step("battleGuide.rifleman.battle", "rifleman")),
-            new Chapter("sniper", new Step("battleGuide.sniper.info"), new Step("battleGuide.sniper.strength"), new Step("battleGuide.sniper.battle", "sniper")),
-            new Chapter("shootingrange", new Step("battleGuide.shootingrange.info"), new Step("battleGuide.shootingrange.units"))
-        };
+        private static readonly Chapter SHOOTING_RANGE = new Chapter("shootingrange", new Step("battleGuide.shootingrange.info"), new Step("battleGuide.shootingrange.units"));
 
         public static Chapter FindChapter(string key) {
-            return CHAPTERS.First(chapter => chapter.key == key);
+            if (key == SHOOTING_RANGE.key) {
+                return SHOOTING_RANGE;
+            }
+            return new Chapter(key, new Step("battleGuide." + key + ".info"), new Step("battleGuide." + key + ".strength"), new Step("battleGuide." + key + ".battle", key));
         }
     }
 }
