@@ -28,14 +28,15 @@ public class J5_BattleSetupTests : GameTest {
     }
 
     static T Position<T>(Component setup) where T : Component {
-        var p = new GameObject("position").AddComponent<T>();
+        var p = EngineHost.Load<T>();
         p.transform.SetParent(setup.transform, false);
         return p;
     }
 
     static StartPositionController StartPosition(Component setup, int index) {
         var p = Position<StartPositionController>(setup);
-        p.con = new Constants.BattlePosition { position = index, effectValue = 20 };
+        p.con.position = index;
+        p.con.effectValue = 20;
         return p;
     }
 
@@ -95,7 +96,6 @@ public class J5_BattleSetupTests : GameTest {
         page.damageMatrix.icons = Icons("rifleman", "sniper");
         var guide = EngineHost.Load<BattleGuide>(false);
         var position = Position<DefensePositionController>(defense);
-        position.con = new Constants.BattlePosition();
         defense.OnPositionClick(position);
         Assert.Equal(new[] { 1f, 5f, 1f }, new[] { page.slider.minValue, page.slider.maxValue, page.slider.value });
         page.slider.value = 2;
@@ -163,15 +163,13 @@ public class J5_BattleSetupTests : GameTest {
 
     [Fact]
     public void BoosterPage_CostIsCoinTimesCountAndBuyHandsTheCountOn() {
-        Start();
+        var start = Start().battle.battleStart;
         var page = EngineHost.Load<BattleBoosterPage>(false);
         page.slider.maxValue = 10;
         page.slider.onValueChanged.AddListener(v => page.OnSliderChange());
         page.input.onValueChanged.AddListener(s => page.OnInputChange());
-        var controller = new BoosterController();
-        var booster = new Constants.BoosterItem { title = "Medic", coin = 50 };
-        controller.ShowBoosterPage(booster);
-        Assert.Equal("1 50 Medic", page.input.text + " " + page.coinAmount.text + " " + page.GetTitle());
+        start.OnBoosterClick("power");
+        Assert.Equal("1 50 Power", page.input.text + " " + page.coinAmount.text + " " + page.GetTitle());
 
         page.input.text = "3";
         Assert.Equal("3 150", page.slider.value + " " + page.coinAmount.text);
@@ -179,7 +177,7 @@ public class J5_BattleSetupTests : GameTest {
         page.input.text = "99";
         Assert.Equal("10 500", page.input.text + " " + page.coinAmount.text);
         page.OnBuyBoosterClick();
-        Assert.Equal(13, controller.counts[booster]);
+        Assert.Equal(13, start.boosters.counts[Models.con.boosterItems["power"]]);
         Assert.True(page.btnSubmit.interactable);
     }
 }
