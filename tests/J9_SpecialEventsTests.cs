@@ -30,7 +30,7 @@ public class J9_SpecialEventsTests : GameTest {
     AdventPage ClaimDoor2() {
         var page = EngineHost.Load<AdventPage>(false);
         page.doors = new[] { 1, 2, 3 }.Select(day => { var d = EngineHost.Load<AdventDoor>(); d.day = day; return d; }).ToArray();
-        Fullscreen.Show<AdventPage>(p => p.SetData(Models.user.adventCalendarEvent));
+        game.intro.specialEvents.advent.adventButton.onClick.Invoke();
         Assert.Equal(new Color[] { new Color32(0xA9, 0xED, 0xFF, 0xFF), new Color32(0xC4, 0x05, 0x06, 0xFF), new Color32(0x80, 0x89, 0x8B, 0xFF) },
             page.doors.Select(d => d.display.color));
         Assert.Equal(new[] { false, true, false }, page.doors.Select(d => d.button.enabled));
@@ -50,7 +50,7 @@ public class J9_SpecialEventsTests : GameTest {
         Assert.Equal(2, (int)server.received.Last().Value["day"]);
         Assert.Equal(User.AdventCalendarEvent.DoorStatus.OPENED, Models.user.adventCalendarEvent.doors[2]);
         Assert.Equal(new[] { "wood", "Wood", "x 50" }, new[] { page.rewardIcon.sprite.name, page.rewardTitle.text, page.rewardAmount.text });
-        Assert.True(page.rewardContainer.activeSelf);
+        Assert.True(page.rewardContainer.activeInHierarchy);
         Assert.False(button.activeSelf);
     }
 

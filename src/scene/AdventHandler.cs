@@ -7,10 +7,19 @@ using mercApp.models;
 using System.Linq;
 using scene;
 using mercApp.core;
+using prefabs;
+using prefabs.specialEvents;
 
 namespace scene{
     public class AdventHandler : MonoBehaviour {
         public Button adventButton;
+
+        private void Awake() {
+            adventButton.onClick.AddListener(() => {
+                Sound.BUTTON.Play();
+                Fullscreen.Show<AdventPage>(p => p.SetData(Models.user.adventCalendarEvent));
+            });
+        }
 
         public void SetData(User.AdventCalendarEvent e) {
             // The entry button shows only while an event exists and at least one door can be
