@@ -27,6 +27,10 @@ namespace example {
 
             var game = EngineHost.Load<GameController>(false);
             game.battle.view = game.town.easterBattle.view = game.town.halloweenBattle.view = game.town;
+            var halloween = game.intro.specialEvents.halloween;
+            halloween.gameObject.SetActive(false);
+            halloween.cameraMask.enabled = false;
+            halloween.groundMat.mainTexture = halloween.defaultTexture;
             var map = game.map;
             map.regions = new RegionController[4];
             for(int id = 1; id <= 4; id++) {

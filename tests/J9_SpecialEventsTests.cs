@@ -71,27 +71,26 @@ public class J9_SpecialEventsTests : GameTest {
     public void J9_HandlersFollowTheUsersEventsAndTheBossSectors() {
         U["easterEvent"] = JObject.Parse("{eggs: 10, eggsNeeded: 10}");
         U["xmasEvent"] = JObject.Parse("{stars: 1, starsNeeded: 3}");
-        Map["easterBossSector"] = Boss();
+        Map["easterBossSector"] = Map["halloweenBossSector"] = Boss();
+        U["halloweenEvent"] = JObject.Parse("{bats: 0, batsNeeded: 3, pumpkins: 2, pumpkinsNeeded: 2, spiders: 0, spidersNeeded: 4}");
         Start();
         var se = game.intro.specialEvents;
         var h = se.halloween;
         Assert.True(se.easter.gameObject.activeSelf && se.easter.bunny.activeSelf && se.xmas.gameObject.activeSelf);
         Assert.True(se.easter.rewardIndicator.GetBool("OpenTheKekLoop"));
-        Assert.False(h.gameObject.activeSelf || h.cameraMask.enabled);
-        Assert.Same(h.defaultTexture, h.groundMat.mainTexture);
-
-        Map["easterBossSector"]["isLiberated"] = true;
-        Map["halloweenBossSector"] = Boss();
-        U["halloweenEvent"] = JObject.Parse("{bats: 0, batsNeeded: 3, pumpkins: 2, pumpkinsNeeded: 2, spiders: 0, spidersNeeded: 4}");
-        U["xmasEvent"] = U["adventCalendarEvent"] = null;
-        new LoadGame().Run();
-
-        Assert.False(se.easter.bunny.activeSelf || se.xmas.gameObject.activeSelf || se.advent.adventButton.gameObject.activeSelf);
         Assert.True(h.gameObject.activeSelf && h.cameraMask.enabled && h.scarecrow.activeSelf && h.rewardIndicator.gameObject.activeSelf);
         Assert.Same(h.halloweenTexture, h.groundMat.mainTexture);
         h.cameraMask.enabled = false;
         new ModifyUserSystem("k", "v").Run();
         Assert.False(h.cameraMask.enabled);
+
+        Map["easterBossSector"]["isLiberated"] = true;
+        U["xmasEvent"] = U["adventCalendarEvent"] = U["halloweenEvent"] = null;
+        new LoadGame().Run();
+
+        Assert.False(se.easter.bunny.activeSelf || se.xmas.gameObject.activeSelf || se.advent.adventButton.gameObject.activeSelf);
+        Assert.False(h.gameObject.activeSelf);
+        Assert.Same(h.defaultTexture, h.groundMat.mainTexture);
     }
 
     [Fact]
