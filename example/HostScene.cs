@@ -40,6 +40,9 @@ namespace example {
                 Paint(region);
             }
             map.groupWarRegion.region.tag = "groupWarRegion";
+            map.challengeRegion.region.tag = "challengeRegion";
+            map.happeningRegion.region.tag = "happeningRegion";
+            map.userRegion.region.tag = "userRegion";
             map.groupWarRegion.sectors = Sectors(map.groupWarRegion.transform, "groupWarSector", 2);
             var path = new GameObject("2").AddComponent<vTween>();
             path.transform.SetParent(map.transform);
@@ -58,7 +61,8 @@ namespace example {
                 EngineHost.Load<SectorDetailsPage>(false), EngineHost.Load<OutpostDetailsPage>(false),
                 EngineHost.Load<OutpostsPageController>(false), EngineHost.Load<TransportDetailsPage>(false),
                 EngineHost.Load<GroupWarRegistrationPage>(false), EngineHost.Load<DialogBox>(false),
-                EngineHost.Load<TutorialFeedback>(false) }) {
+                EngineHost.Load<TutorialFeedback>(false), EngineHost.Load<AccountDeleted>(false),
+                EngineHost.Load<GroupWarSectorDetailsPage>(false), EngineHost.Load<PvPDetailsPage>(false) }) {
                 page.name = page.GetType().Name;
             }
             game.gameObject.SetActive(true);

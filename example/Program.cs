@@ -16,6 +16,10 @@ namespace example {
             using(var server = new Server(Server.FreePort())) {
                 var game = HostScene.Build(server.address);
                 Frames(3);
+                if(Models.user == null) {
+                    Console.WriteLine("not loaded, opened: " + string.Join(", ", OpenWindows().Select(Describe)));
+                    return;
+                }
                 Console.WriteLine("user " + Models.user.name + ", iteration " + Models.user.iteration + ", coins " + Models.user.coin);
                 foreach(var region in game.map.regions) {
                     Console.WriteLine(region.name + ": " + Mode(region) + ", state " + ActiveState(region));
@@ -35,6 +39,7 @@ namespace example {
                 Tap("region 4 (locked outpost)", map.regions[3].region.gameObject);
                 Tap("transport icon", icon.gameObject);
                 Tap("group war region", map.groupWarRegion.region.gameObject);
+                Tap("group war sector 2 (bandit)", map.groupWarRegion.sectors[1].gameObject);
                 Tap("region 1 (while group war sectors show)", map.regions[0].region.gameObject);
                 Tap("region 3 (current)", map.regions[2].region.gameObject);
                 Console.WriteLine("  sectors: " + string.Join(", ", sectors.Select(Colour)) + "; loot: " +

@@ -34,4 +34,12 @@ public class J0_StartTests : GameTest {
         Assert.True(game.payment.IsInitialized());
         Assert.Equal(new[] { "coins_small", "coins_big" }, products.Select(p => p.GetProductID()));
     }
+
+    [Fact]
+    public void StartWithADeletedAccountShowsAccountDeleted() {
+        server.Models["user"]["deleted"] = true;
+        Start();
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<prefabs.AccountDeleted>());
+        Assert.Null(game.current);
+    }
 }

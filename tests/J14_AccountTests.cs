@@ -71,7 +71,7 @@ public class J14_AccountTests : GameTest {
     public void J14_AcceptTermsClosesOrShowsTheDeletedAccount(bool deleted) {
         Start();
         var terms = EngineHost.Load<AcceptTermsDialog>();
-        var gone = EngineHost.Load<AccountDeleted>(false);
+        var gone = Object.FindObjectOfType<AccountDeleted>(true);
         server.Models["user"]["deleted"] = deleted;
         terms.OnAcceptTermsClick();
         Assert.Equal("AcceptTerms", server.received.Last().Key);

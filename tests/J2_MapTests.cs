@@ -117,7 +117,7 @@ public class J2_MapTests : GameTest {
     }
 
     [Theory]
-    [InlineData(true, true, "GroupWarState", "")]
+    [InlineData(true, true, "GroupWarState", "GroupWarSectorDetailsPage:2")]
     [InlineData(true, false, "DefaultState", "GroupWarRegistrationPage:groupWar.registration.text")]
     [InlineData(false, true, "DefaultState", "TutorialFeedback:tutorial.step.groupWarSector.solo")]
     public void GroupWarRegionOpensTheWarOrTheRegistration(bool hasGroup, bool war, string view, string open) {
@@ -127,6 +127,7 @@ public class J2_MapTests : GameTest {
         }
         var map = OpenMap();
         Tap(map.groupWarRegion.region);
+        Tap(map.groupWarRegion.sectors[1]);
         Assert.Equal(view, View);
         Assert.Contains(open, Open());
         Assert.Equal(war && hasGroup, map.groupWarRegion.sectors[1].gameObject.activeSelf);

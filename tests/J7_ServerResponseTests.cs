@@ -132,7 +132,6 @@ public class J7_ServerResponseTests : GameTest {
     [InlineData(16, "AccountDeleted:", "")]
     public void ErrorStatusShowsAsItsNameSaysAndCallsTheErrorCallback(int status, string shown, string opened) {
         server.state["errorStatus"] = status;
-        EngineHost.Load<AccountDeleted>(false);
         Scene("[]", "{'shop.skinNotBought':'Not bought.'}");
         string called = null;
         new ActivateSkinItem(null, "winter").Run(r => called = "ok", r => called = "error");

@@ -130,8 +130,8 @@ public class J8_TutorialTests : GameTest {
     public void QuestPanelShowsTheFirstListedQuestAndRunsItsAction(int first, bool completed) {
         server.Models["user"]["quests"] = new JArray(Quest(24, false), Quest(first, completed));
         var quests = EngineHost.Load<Quests>(false);
-        var pvp = EngineHost.Load<PvPDetailsPage>(false);
         Start();
+        var pvp = UnityEngine.Object.FindObjectOfType<PvPDetailsPage>(true);
         var texts = PanelTexts();
         Assert.Equal(Models.i18n.Get("quest." + first), texts[0].text);
         Assert.Equal(completed ? new Color32(74, 255, 33, 255) : new Color32(235, 235, 235, 255), (Color)texts[0].color);
