@@ -41,6 +41,8 @@ namespace example {
                 Tap("group war region", map.groupWarRegion.region.gameObject);
                 Tap("group war sector 2 (bandit)", map.groupWarRegion.sectors[1].gameObject);
                 Tap("region 1 (while group war sectors show)", map.regions[0].region.gameObject);
+                Tap("challenge region", map.challengeRegion.region.gameObject);
+                Tap("happening region", map.happeningRegion.region.gameObject);
                 Tap("region 3 (current)", map.regions[2].region.gameObject);
                 Console.WriteLine("  sectors: " + string.Join(", ", sectors.Select(Colour)) + "; loot: " +
                                   string.Join(", ", map.sectorDetails.lootContainer.GetComponentsInChildren<SectorDetailLoot>().Select(l => l.iconImage.sprite.name + " " + l.amountText.text)));

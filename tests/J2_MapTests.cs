@@ -134,6 +134,18 @@ public class J2_MapTests : GameTest {
     }
 
     [Theory]
+    [InlineData(3, null, "")]
+    [InlineData(25, null, "PvPDetailsPage:")]
+    [InlineData(3, "{type: 'gold'}", "DialogBox:happening.gold.title|happening.gold.text")]
+    public void ChallengeAndHappeningRegionsOpenWhatIsRunningElseNothing(int iteration, string happening, string open) {
+        server.Models["all"]["happening"] = happening == null ? null : JObject.Parse(happening);
+        var map = OpenMap(iteration);
+        Tap(map.challengeRegion.region);
+        Tap(map.happeningRegion.region);
+        Assert.Equal(open, Open());
+    }
+
+    [Theory]
     [InlineData(-300, 700, null, false, 3f)]
     [InlineData(-300, 700, null, true, 7f)]
     [InlineData(-600, 400, -400, false, 2f)]
