@@ -16,10 +16,6 @@ public class J6_RecruitUnitsTests : GameTest {
         town = server.Models["town"];
         town["units"]["battle"] = units;
         town["recruits"] = JArray.Parse(recruits);
-        var texts = server.Models["i18n"]["texts"];
-        texts["units.finish"] = "Finish {num}";
-        texts["buyAndStart.units.resources"] = "{num} money missing.";
-        texts["buy.confirm.text"] = "Buy for {price} coins?";
         server.Models["user"]["unlockedUnits"] = new JArray("rifleman");
         page = EngineHost.Load<RecruitUnitsPage>(false);
         page.tag = "barracks";
@@ -44,7 +40,7 @@ public class J6_RecruitUnitsTests : GameTest {
     private string Confirm() {
         var box = Object.FindObjectOfType<DialogBox>();
         box.okButton.onClick.Invoke();
-        return box.text.text;
+        return box.title.text + ": " + box.text.text;
     }
 
     [Fact]
@@ -73,7 +69,7 @@ public class J6_RecruitUnitsTests : GameTest {
     public void J6_MoneyShortConfirmsBuyAndStartUnitsForTheMissingCoins() {
         Open(4);
         page.btnRecruit.onClick.Invoke();
-        Assert.Equal("600 money missing.\nBuy for 7 coins?", Confirm());
+        Assert.Equal("Resources missing: 600 money missing.\nBuy for 7 coins?", Confirm());
         Assert.Equal("BuyAndStartUnits{\"unitClass\":{\"clazz\":\"battle\"},\"count\":16,\"coins\":7}", Sent());
         Assert.Equal(493, Models.user.coin);
         Assert.Equal("Finish 8", page.btnRecruit.label.text);
@@ -89,7 +85,7 @@ public class J6_RecruitUnitsTests : GameTest {
         Assert.True(page.btnRecruit.coinIcon.gameObject.activeSelf && page.btnRecruit.interactable);
         town["maxUnits"]["battle"] = 30;
         page.btnRecruit.onClick.Invoke();
-        Assert.Equal("Buy for 4 coins?", Confirm());
+        Assert.Equal("Buy: Buy for 4 coins?", Confirm());
         Assert.Equal("FinishNext{\"nextID\":7}", Sent());
         Assert.Equal(units + 2, page.unitCount.value);
         Assert.Equal(units + 2 + " | 30", page.unitCountText.text);
