@@ -139,8 +139,13 @@ namespace GameServer {
                 var key = (string)a["rewardKey"];
                 return Claim((JObject)User["halloweenEvent"], key == "halloweenBat" ? "bats" : key == "halloweenPumpkin" ? "pumpkins" : "spiders");
             }
-            case "GetGroupWarInfo":
-                return Ok(new JObject { ["warInfo"] = state["groupWarInfo"] });
+            case "GetGroupWarInfo": {
+                var info = state["groupWarInfos"][(string)a["warID"]];
+                if (info == null) {
+                    return Error("groupWar.notFound");
+                }
+                return Ok(new JObject { ["warInfo"] = info });
+            }
             case "GetDuelOpponent":
                 return Ok(new JObject { ["duel"] = state["duel"] });
             default:
