@@ -27,6 +27,10 @@ namespace example {
 
             var game = EngineHost.Load<GameController>(false);
             game.battle.view = game.town.easterBattle.view = game.town.halloweenBattle.view = game.town;
+            var halloween = game.intro.specialEvents.halloween;
+            halloween.gameObject.SetActive(false);
+            halloween.cameraMask.enabled = false;
+            halloween.groundMat.mainTexture = halloween.defaultTexture;
             var map = game.map;
             map.regions = new RegionController[4];
             for(int id = 1; id <= 4; id++) {
@@ -36,6 +40,9 @@ namespace example {
                 Paint(region);
             }
             map.groupWarRegion.region.tag = "groupWarRegion";
+            map.challengeRegion.region.tag = "challengeRegion";
+            map.happeningRegion.region.tag = "happeningRegion";
+            map.userRegion.region.tag = "userRegion";
             map.groupWarRegion.sectors = Sectors(map.groupWarRegion.transform, "groupWarSector", 2);
             var path = new GameObject("2").AddComponent<vTween>();
             path.transform.SetParent(map.transform);
@@ -54,7 +61,8 @@ namespace example {
                 EngineHost.Load<SectorDetailsPage>(false), EngineHost.Load<OutpostDetailsPage>(false),
                 EngineHost.Load<OutpostsPageController>(false), EngineHost.Load<TransportDetailsPage>(false),
                 EngineHost.Load<GroupWarRegistrationPage>(false), EngineHost.Load<DialogBox>(false),
-                EngineHost.Load<TutorialFeedback>(false) }) {
+                EngineHost.Load<TutorialFeedback>(false), EngineHost.Load<AccountDeleted>(false),
+                EngineHost.Load<GroupWarSectorDetailsPage>(false), EngineHost.Load<PvPDetailsPage>(false) }) {
                 page.name = page.GetType().Name;
             }
             game.gameObject.SetActive(true);

@@ -117,7 +117,7 @@ public class J2_MapTests : GameTest {
     }
 
     [Theory]
-    [InlineData(true, true, "GroupWarState", "")]
+    [InlineData(true, true, "GroupWarState", "GroupWarSectorDetailsPage:2")]
     [InlineData(true, false, "DefaultState", "GroupWarRegistrationPage:groupWar.registration.text")]
     [InlineData(false, true, "DefaultState", "TutorialFeedback:tutorial.step.groupWarSector.solo")]
     public void GroupWarRegionOpensTheWarOrTheRegistration(bool hasGroup, bool war, string view, string open) {
@@ -127,9 +127,22 @@ public class J2_MapTests : GameTest {
         }
         var map = OpenMap();
         Tap(map.groupWarRegion.region);
+        Tap(map.groupWarRegion.sectors[1]);
         Assert.Equal(view, View);
         Assert.Contains(open, Open());
         Assert.Equal(war && hasGroup, map.groupWarRegion.sectors[1].gameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(3, null, "")]
+    [InlineData(25, null, "PvPDetailsPage:")]
+    [InlineData(3, "{type: 'gold'}", "DialogBox:happening.gold.title|happening.gold.text")]
+    public void ChallengeAndHappeningRegionsOpenWhatIsRunningElseNothing(int iteration, string happening, string open) {
+        server.Models["all"]["happening"] = happening == null ? null : JObject.Parse(happening);
+        var map = OpenMap(iteration);
+        Tap(map.challengeRegion.region);
+        Tap(map.happeningRegion.region);
+        Assert.Equal(open, Open());
     }
 
     [Theory]

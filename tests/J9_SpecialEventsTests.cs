@@ -30,7 +30,7 @@ public class J9_SpecialEventsTests : GameTest {
     AdventPage ClaimDoor2() {
         var page = EngineHost.Load<AdventPage>(false);
         page.doors = new[] { 1, 2, 3 }.Select(day => { var d = EngineHost.Load<AdventDoor>(); d.day = day; return d; }).ToArray();
-        Fullscreen.Show<AdventPage>(p => p.SetData(Models.user.adventCalendarEvent));
+        game.intro.specialEvents.advent.adventButton.onClick.Invoke();
         Assert.Equal(new Color[] { new Color32(0xA9, 0xED, 0xFF, 0xFF), new Color32(0xC4, 0x05, 0x06, 0xFF), new Color32(0x80, 0x89, 0x8B, 0xFF) },
             page.doors.Select(d => d.display.color));
         Assert.Equal(new[] { false, true, false }, page.doors.Select(d => d.button.enabled));
@@ -50,7 +50,7 @@ public class J9_SpecialEventsTests : GameTest {
         Assert.Equal(2, (int)server.received.Last().Value["day"]);
         Assert.Equal(User.AdventCalendarEvent.DoorStatus.OPENED, Models.user.adventCalendarEvent.doors[2]);
         Assert.Equal(new[] { "wood", "Wood", "x 50" }, new[] { page.rewardIcon.sprite.name, page.rewardTitle.text, page.rewardAmount.text });
-        Assert.True(page.rewardContainer.activeSelf);
+        Assert.True(page.rewardContainer.activeInHierarchy);
         Assert.False(button.activeSelf);
     }
 
@@ -71,27 +71,26 @@ public class J9_SpecialEventsTests : GameTest {
     public void J9_HandlersFollowTheUsersEventsAndTheBossSectors() {
         U["easterEvent"] = JObject.Parse("{eggs: 10, eggsNeeded: 10}");
         U["xmasEvent"] = JObject.Parse("{stars: 1, starsNeeded: 3}");
-        Map["easterBossSector"] = Boss();
+        Map["easterBossSector"] = Map["halloweenBossSector"] = Boss();
+        U["halloweenEvent"] = JObject.Parse("{bats: 0, batsNeeded: 3, pumpkins: 2, pumpkinsNeeded: 2, spiders: 0, spidersNeeded: 4}");
         Start();
         var se = game.intro.specialEvents;
         var h = se.halloween;
         Assert.True(se.easter.gameObject.activeSelf && se.easter.bunny.activeSelf && se.xmas.gameObject.activeSelf);
         Assert.True(se.easter.rewardIndicator.GetBool("OpenTheKekLoop"));
-        Assert.False(h.gameObject.activeSelf || h.cameraMask.enabled);
-        Assert.Same(h.defaultTexture, h.groundMat.mainTexture);
-
-        Map["easterBossSector"]["isLiberated"] = true;
-        Map["halloweenBossSector"] = Boss();
-        U["halloweenEvent"] = JObject.Parse("{bats: 0, batsNeeded: 3, pumpkins: 2, pumpkinsNeeded: 2, spiders: 0, spidersNeeded: 4}");
-        U["xmasEvent"] = U["adventCalendarEvent"] = null;
-        new LoadGame().Run();
-
-        Assert.False(se.easter.bunny.activeSelf || se.xmas.gameObject.activeSelf || se.advent.adventButton.gameObject.activeSelf);
         Assert.True(h.gameObject.activeSelf && h.cameraMask.enabled && h.scarecrow.activeSelf && h.rewardIndicator.gameObject.activeSelf);
         Assert.Same(h.halloweenTexture, h.groundMat.mainTexture);
         h.cameraMask.enabled = false;
         new ModifyUserSystem("k", "v").Run();
         Assert.False(h.cameraMask.enabled);
+
+        Map["easterBossSector"]["isLiberated"] = true;
+        U["xmasEvent"] = U["adventCalendarEvent"] = U["halloweenEvent"] = null;
+        new LoadGame().Run();
+
+        Assert.False(se.easter.bunny.activeSelf || se.xmas.gameObject.activeSelf || se.advent.adventButton.gameObject.activeSelf);
+        Assert.False(h.gameObject.activeSelf);
+        Assert.Same(h.defaultTexture, h.groundMat.mainTexture);
     }
 
     [Fact]
