@@ -1,7 +1,9 @@
+using System.Linq;
 using mercApp;
 using mercApp.core.unitystuff;
 using mercApp.map;
 using prefabs;
+using prefabs.specialEvents;
 using scene;
 using UnityEngine;
 
@@ -57,7 +59,10 @@ namespace example {
             icon.tag = "transportIcon";
             map.transportIcons = new[] { icon };
 
-            foreach(var page in new Component[] { EngineHost.Load<scene.ui.HeadUpDisplay>(),
+            var advent = EngineHost.Load<AdventPage>(false);
+            advent.doors = new[] { 1, 2, 3 }.Select(day => { var door = EngineHost.Load<AdventDoor>(); door.day = day; door.transform.SetParent(advent.transform); return door; }).ToArray();
+
+            foreach(var page in new Component[] { EngineHost.Load<scene.ui.HeadUpDisplay>(), advent,
                 EngineHost.Load<SectorDetailsPage>(false), EngineHost.Load<OutpostDetailsPage>(false),
                 EngineHost.Load<OutpostsPageController>(false), EngineHost.Load<TransportDetailsPage>(false),
                 EngineHost.Load<GroupWarRegistrationPage>(false), EngineHost.Load<DialogBox>(false),

@@ -28,8 +28,7 @@ public class J9_SpecialEventsTests : GameTest {
     static Image[] Images(params string[] names) => names.Select(n => { var i = EngineHost.Load<Image>(); i.name = n; return i; }).ToArray();
 
     AdventPage ClaimDoor2() {
-        var page = EngineHost.Load<AdventPage>(false);
-        page.doors = new[] { 1, 2, 3 }.Select(day => { var d = EngineHost.Load<AdventDoor>(); d.day = day; return d; }).ToArray();
+        var page = UnityEngine.Object.FindObjectOfType<AdventPage>(true);
         game.intro.specialEvents.advent.adventButton.onClick.Invoke();
         Assert.Equal(new Color[] { new Color32(0xA9, 0xED, 0xFF, 0xFF), new Color32(0xC4, 0x05, 0x06, 0xFF), new Color32(0x80, 0x89, 0x8B, 0xFF) },
             page.doors.Select(d => d.display.color));
