@@ -19,6 +19,10 @@ public class PaymentOfferToggler : MonoBehaviour {
 
 	void OnDisable () {
 		Payment.Changed -= OnPaymentChanged;
+		if(_timer != null) {
+			TimerController.DeregisterTimer(_timer);
+			_timer = null;
+		}
 	}
 
 	void OnPaymentChanged () {

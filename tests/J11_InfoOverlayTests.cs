@@ -62,7 +62,8 @@ public class J11_InfoOverlayTests : GameTest {
     [Theory]
     [InlineData(true, true, "group,Barracks (0/1),lang,global,group")]
     [InlineData(false, true, "lang,global,Barracks (0/1),lang")]
-    [InlineData(true, false, "group,global,group")]
+    [InlineData(true, false, "group,lang,global,group")]
+    [InlineData(false, false, "lang,global,lang")]
     public void StartsByGroupMembershipAndCyclesTheSections(bool hasGroup, bool tracked, string cycle) {
         Open(hasGroup, tracked);
         var seen = Section();

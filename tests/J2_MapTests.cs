@@ -66,6 +66,11 @@ public class J2_MapTests : GameTest {
         var map = OpenMap(iteration);
         Assert.Equal(modes, Modes(map));
         Assert.Equal(challenge, State(map.challengeRegion));
+        if(iteration > 4) {
+            map.ShowIterationRegion();
+            Frames(100);
+            Assert.Equal("DefaultState", View);
+        }
     }
 
     [Fact]

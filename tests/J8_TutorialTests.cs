@@ -164,4 +164,14 @@ public class J8_TutorialTests : GameTest {
         Assert.Single(Models.user.quests);
         Assert.False(game.questTutorial.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void DestroyedQuestPanelStopsListening() {
+        Start();
+        var caption = PanelTexts()[0];
+        UnityEngine.Object.Destroy(game.questTutorial.gameObject);
+        server.Models["user"]["quests"] = new JArray(Quest(20, false));
+        new ProfileHint().Complete();
+        Assert.Equal("Barracks", caption.text);
+    }
 }

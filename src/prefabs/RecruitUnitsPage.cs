@@ -211,7 +211,7 @@ namespace prefabs
             if (coinsNeeded > 0) {
                 // This is the missing money shown in the dialog text; for example a cost of 500
                 // with 300 in town gives 200.
-                int resourceCoinsRequired = (unit.costs * parsed).money - Models.town.wares.money;
+                int resourceCoinsRequired = Mathf.Max(0, (unit.costs * parsed).money - Models.town.wares.money);
                 string payTitle = Models.i18n.Get("buyAndStart.units.title");
                 string payText = Models.i18n.Get("buyAndStart.units.resources", "num", resourceCoinsRequired.ToString("N0"));
                 payText += "\n" + Models.i18n.Get("buy.confirm.text", "price", coinsNeeded.ToString("N0"));

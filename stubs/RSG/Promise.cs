@@ -8,6 +8,7 @@ namespace RSG {
     public interface IPromise {
         IPromise Then(Action onResolved);
         IPromise Then(Func<IPromise> onResolved);
+        IPromise Catch(Action<Exception> onRejected);
         void Done();
     }
 
@@ -96,6 +97,15 @@ namespace RSG {
                 try { chained = onResolved(); } catch (Exception e) { next.Reject(e); return; }
                 ((Promise<T>)chained).On(next.Resolve, next.Reject);
             }, next.Reject);
+            return next;
+        }
+
+        public IPromise Catch(Action<Exception> onRejected) {
+            var next = new Promise();
+            On(next.Resolve, e => {
+                try { onRejected(e); } catch (Exception ex) { next.Reject(ex); return; }
+                next.Resolve();
+            });
             return next;
         }
 

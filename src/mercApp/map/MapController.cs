@@ -489,6 +489,9 @@ public class MapController: AView {
         if(!isActiveAndEnabled) {
             GameController.instance.ToggleMap();
         }
+        if(!_iterationRegion) {
+            return;
+        }
         Transitions.PanReplace(new IterationState(_iterationRegion));
     }
 

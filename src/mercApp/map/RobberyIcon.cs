@@ -20,6 +20,7 @@ public class RobberyIcon : MonoBehaviour {
 	/// </summary>
 	public void Init(Map.OutpostSector sector) {
 		if(sector == null) {
+			ClearTimer();
 			gameObject.SetActive(false);
 			return;
 		}
@@ -32,6 +33,10 @@ public class RobberyIcon : MonoBehaviour {
 
 		_timer = TimerController.RegisterTimer(sector.dtEnd,
 			                     new TimerController.Timer.TickDelegate(OnCountdownTick), 1);
+	}
+
+	void OnDestroy() {
+		ClearTimer();
 	}
 
 	private void OnCountdownTick(double currentTotalMillisec) {

@@ -27,6 +27,10 @@ namespace mercApp.tutorial {
 			_button.onClick.AddListener(OnButtonClick);
 			ChangeEventSource<User>.Changed += OnUserChanged;
 		}
+
+		private void OnDestroy() {
+			ChangeEventSource<User>.Changed -= OnUserChanged;
+		}
 		
 		public void ShowPvp() {
 			new GetDuelOpponent(new ActionButton(_button)).Run(result => {

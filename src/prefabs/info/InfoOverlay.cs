@@ -139,7 +139,8 @@ namespace prefabs.info {
 		}
 
 		/// <summary>
-		/// Cycles lang, global, group (only with a group), tracker, then back to lang.
+		/// Cycles lang, global, group (only with a group), tracker (only with a tracked quest), then
+		/// back to lang.
 		/// </summary>
 		public void SwitchSection() {
 			if(chatDisplay.IsChannel(Chat.Channel.lang)) {
@@ -147,9 +148,9 @@ namespace prefabs.info {
 			} else if(chatDisplay.IsChannel(Chat.Channel.global)
 			&& Models.user.hasGroup) {
 				SwitchToChannel(Chat.Channel.group);
-			} else if(!questTracker.isActiveAndEnabled) {
+			} else if(!questTracker.isActiveAndEnabled && Models.user.GetTrackedQuest() != null) {
 				SwitchToTracker();
-			} else if(questTracker.isActiveAndEnabled) {
+			} else {
 				SwitchToChannel(Chat.Channel.lang);
 			}
 		}

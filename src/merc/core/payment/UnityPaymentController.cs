@@ -281,7 +281,7 @@ namespace merc.core.payment
                 // The offer ID and server time travel with the purchase as its developer payload.
                 var payload = JsonConvert.SerializeObject(new {product.offerID, date = App.ServerNow.ToUniversalTime().ToString()});
                 _controller.InitiatePurchase(product.productID, payload);
-            }).Done();
+            }).Catch(e => _isCurrentlyPurchasing = false).Done();
         }
         
         /// <summary>
