@@ -49,8 +49,8 @@ namespace prefabs
 				// Mark and Trim reuse pooled tiles and drop any left unused, so the tile count
 				// matches the product count.
 				_shopItemPool.Mark();
-				foreach (var purcaashableItem in allPurchasableItems) {
-					_shopItemPool.AddTo(itemContainer).SetData(purcaashableItem);
+				foreach (var purchasableItem in allPurchasableItems) {
+					_shopItemPool.AddTo(itemContainer).SetData(purchasableItem);
 				}
 				_shopItemPool.Trim();
 			}).Done();

@@ -37,9 +37,9 @@ namespace prefabs
 		/// </summary>
 		public SkinItemState state {
 			get {
-				bool state;
-				bool bought = Models.user.skinItems.TryGetValue(_itemData.type, out state);
-				if(state) { return SkinItemState.ACTIVE; }
+				bool active;
+				bool bought = Models.user.skinItems.TryGetValue(_itemData.type, out active);
+				if(active) { return SkinItemState.ACTIVE; }
 				if(bought) { return SkinItemState.BOUGHT; }
 				return SkinItemState.NOT_BOUGHT;
 			}

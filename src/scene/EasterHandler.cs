@@ -74,7 +74,7 @@ namespace scene {
             var bossSector = Models.map.GetEasterBossSector();
 
             // The bunny is shown only while an Easter boss sector exists on the map.
-            bunny.SetActive(bossSector == null ? false : true);
+            bunny.SetActive(bossSector != null);
         }
     }
 }

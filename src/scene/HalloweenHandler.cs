@@ -86,7 +86,7 @@ namespace scene {
             var bossSector = Models.map.GetHalloweenBossSector();
 
             // The scarecrow is shown only while a Halloween boss sector exists on the map.
-            scarecrow.SetActive(bossSector == null ? false : true);
+            scarecrow.SetActive(bossSector != null);
         }
     }
 }

@@ -124,7 +124,6 @@ public class MapController: AView {
     }
 
     private void AdjustOutpostIcons() {
-        var iteration = Models.user.iteration;
         foreach(var region in _outpostRegions) {
             // A null sector hides the robbery icon, so this call also clears stale icons.
             Map.OutpostSector sector = Models.map.OutpostSectorOrDefault(region.regionID);
@@ -397,12 +396,12 @@ public class MapController: AView {
 
         // sectorIndex comes from GetSectorIndex, so it assumes the scene's sector order matches
         // the server list.
-        Group.GroupWar.Sector freeSector = Models.group.groupWar.sectors[sectorIndex];
+        Group.GroupWar.Sector warSector = Models.group.groupWar.sectors[sectorIndex];
 
-        var battle = freeSector.GetActiveBattle();
+        var battle = warSector.GetActiveBattle();
         if(battle != null) {
             // Battle is active, either we are battling, or it is someone elses battle
-            if(freeSector.owner is UserProfile && ((UserProfile)freeSector.owner).IsMyUser()) {
+            if(warSector.owner is UserProfile && ((UserProfile)warSector.owner).IsMyUser()) {
                 // battling this sector
                 Controllers.battle.ShowBattlePlay(battle.battleID);
             } else {
@@ -459,8 +458,7 @@ public class MapController: AView {
         // Loot is looked up by the user's iteration rather than the region ID; the two are the
         // same only while the region matches the iteration.
         var loot = Models.con.townMapLoot[Models.user.iteration];
-        var index = _iterationRegion.regionID;
-        sectorDetails.SetRegion(Models.map.GetRegionName(index), loot);
+        sectorDetails.SetRegion(Models.map.GetRegionName(_iterationRegion.regionID), loot);
         sectorDetails.SetActive(true);
         _iterationRegionShown = true;
     }

@@ -31,16 +31,15 @@ public class RobberyIcon : MonoBehaviour {
 		// Set immediately, because the first tick comes only after the timer interval.
 		countdown.text = Utilities.FormatTime(sector.dtEnd - App.ServerNow);
 
-		_timer = TimerController.RegisterTimer(sector.dtEnd,
-			                     new TimerController.Timer.TickDelegate(OnCountdownTick), 1);
+		_timer = TimerController.RegisterTimer(sector.dtEnd, OnCountdownTick, 1);
 	}
 
 	void OnDestroy() {
 		ClearTimer();
 	}
 
-	private void OnCountdownTick(double currentTotalMillisec) {
-		countdown.text = Utilities.FormatTime(currentTotalMillisec);
+	private void OnCountdownTick(double remaining) {
+		countdown.text = Utilities.FormatTime(remaining);
 	}
 
     private void ClearTimer() {

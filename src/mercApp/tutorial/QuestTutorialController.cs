@@ -93,8 +93,8 @@ namespace mercApp.tutorial {
 			}
 		}
 
-		private static readonly Color _defaultColor = (Color32) new Color32(235, 235, 235, 255);
-		private static readonly Color _readyColor = (Color32) new Color32(74, 255, 33, 255);
+		private static readonly Color _defaultColor = new Color32(235, 235, 235, 255);
+		private static readonly Color _readyColor = new Color32(74, 255, 33, 255);
 		
 		private static readonly int[] QUEST_IDS = new int[] {20, 21, 22, 24};
 		

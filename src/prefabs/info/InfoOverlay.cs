@@ -87,7 +87,7 @@ namespace prefabs.info {
 			}
 		}
 
-		private bool IsCurrentChannelAffecetdBySetting() {
+		private bool IsCurrentChannelAffectedBySetting() {
 			return chatDisplay.IsChannel(Chat.Channel.global)
 				|| chatDisplay.IsChannel(Chat.Channel.lang);
 		}
@@ -95,7 +95,7 @@ namespace prefabs.info {
 		private void OnChatGlobalChanged(bool isEnabled) {
 			// The inactive pane covers only the global and lang channels while the global chat
 			// setting is off; the group channel is never covered.
-			inactivePane.SetActive(IsCurrentChannelAffecetdBySetting() && !isEnabled);
+			inactivePane.SetActive(IsCurrentChannelAffectedBySetting() && !isEnabled);
 		}
 
 		private void SwitchToChannel(Chat.Channel channel) {
@@ -103,7 +103,7 @@ namespace prefabs.info {
 			chatDisplay.Show();
 			chatDisplay.SetChannel(channel);
 			header.text = Models.i18n.Get("chat.channel." + channel);
-			inactivePane.SetActive(IsCurrentChannelAffecetdBySetting() && !Settings.CHAT_GLOBAL.IsEnabled());
+			inactivePane.SetActive(IsCurrentChannelAffectedBySetting() && !Settings.CHAT_GLOBAL.IsEnabled());
 			// Showing the group channel counts as reading it, so both notification markers are
 			// cleared.
 			if(chatDisplay.IsChannel(Chat.Channel.group)){

@@ -81,7 +81,7 @@ namespace prefabs.specialEvents {
 
             BattleTargetModel target = new BattleTargetModel(
                 _sector.sectorID,
-                (IProfile)new NpcProfile("bunny"),
+                new NpcProfile("bunny"),
                 _sector.units,
                 _sector.positions,
                 "default"

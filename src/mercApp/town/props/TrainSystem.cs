@@ -49,17 +49,17 @@ namespace mercApp.town.props
                 // Progress is elapsed seconds times speed, so a run lasts 1/speed seconds (speed
                 // 0.1 gives 10 s). With speed 0 the run never ends. Both curves are read over 0 to
                 // 1.
-                float elapsedTime = timeDelta.elapsedTime * speed;
+                float progress = timeDelta.elapsedTime * speed;
                 // Particle time is set to the progress value, so smoke and steam stay in step with
                 // the train position.
-                smoke.time = elapsedTime;
-                steam.time = elapsedTime;
-                trainAnimator.SetFloat(ANIMATOR_WHEEL_SPEED, wheeleCurve.Evaluate(elapsedTime));
-                train.transform.position = Vector3.Lerp(start.position, end.position, positionCurve.Evaluate(elapsedTime));
+                smoke.time = progress;
+                steam.time = progress;
+                trainAnimator.SetFloat(ANIMATOR_WHEEL_SPEED, wheeleCurve.Evaluate(progress));
+                train.transform.position = Vector3.Lerp(start.position, end.position, positionCurve.Evaluate(progress));
 
                 // Finishes on the first frame where progress reaches 1. The last position is
                 // whatever the curve gives at that value.
-                return elapsedTime >= 1;
+                return progress >= 1;
             }).Then(() =>
             {
                 train.SetActive(false);

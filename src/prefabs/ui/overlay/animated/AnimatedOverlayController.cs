@@ -60,17 +60,17 @@ namespace prefabs.ui.overlay.animated
             // * 2 = -222, which gives x = -222, 0 and 222. The integer division 222/2 happens
             // first.
             var startX = -ITEM_WIDTH/2 * (content.animatedItems.Length - 1);
-            var overflowIndex = 0;
+            var index = 0;
             foreach (var animatedItem in content.animatedItems)
             {
                 var pos = Vector3.zero;
-                pos.x += startX + overflowIndex*ITEM_WIDTH;
+                pos.x += startX + index*ITEM_WIDTH;
                 pos.y = ITEM_Y_DELTA;
                 var item = Instantiate(itemPrefab, transform);
                 item.transform.localPosition = pos;
                 item.SetData(animatedItem);
-                _currentItems[overflowIndex] = item;
-                overflowIndex++;
+                _currentItems[index] = item;
+                index++;
             }
 
             gameObject.SetActive(true);
