@@ -55,8 +55,8 @@ public class J7_ServerResponseTests : GameTest {
 
     [Fact]
     public void EachEventWithAPopupShowsItsComputedTextOneAtATimeInOrder() {
-        var map = server.Models["map"]["transports"];
-        map["gold"] = map["fur"].DeepClone();
+        var transports = server.Models["map"]["transports"];
+        transports["gold"] = transports["fur"].DeepClone();
         server.Models["user"]["xmasEvent"] = JObject.Parse("{stars:10,starsNeeded:10}");
         var dtEnd = DateTime.UtcNow.AddMinutes(150).ToString("o");
         Scene("[{type:'HappeningWinEvent',data:{type:'raid',pos:2,coins:1500,score:300}}," +

@@ -134,7 +134,7 @@ public class J8_TutorialTests : GameTest {
         var pvp = UnityEngine.Object.FindObjectOfType<PvPDetailsPage>(true);
         var texts = PanelTexts();
         Assert.Equal(Models.i18n.Get("quest." + first), texts[0].text);
-        Assert.Equal(completed ? new Color32(74, 255, 33, 255) : new Color32(235, 235, 235, 255), (Color)texts[0].color);
+        Assert.Equal(completed ? new Color32(74, 255, 33, 255) : new Color32(235, 235, 235, 255), texts[0].color);
         Assert.Equal(completed ? Models.i18n.Get("get_your_quest_reward") : "Do 24", texts[1].text);
         game.questTutorial.GetComponentInChildren<Button>(true).onClick.Invoke();
         Assert.Equal(completed, quests.gameObject.activeSelf);

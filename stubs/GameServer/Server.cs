@@ -62,7 +62,7 @@ namespace GameServer {
             }
         }
 
-        private JObject Handle(string action, JObject a) {
+        private JObject Handle(string action, JObject body) {
             if ((bool?)User["deleted"] == true) {
                 return new JObject { ["statusCode"] = 16, ["msg"] = "account.deleted" };
             }
@@ -77,18 +77,18 @@ namespace GameServer {
             case "PayAmazonPayment":
                 return acceptReceipts ? Ok(null) : Error("payment.refused", 2);
             case "AddCredentials":
-                if (state["takenEmails"]?.Any(e => (string)e == (string)a["email"]) == true) {
+                if (state["takenEmails"]?.Any(e => (string)e == (string)body["email"]) == true) {
                     return Error("credentials.emailTaken");
                 }
-                User["email"] = a["email"];
+                User["email"] = body["email"];
                 return Ok(null, "user");
             case "ModifyUserSystem":
-                if ((string)a["key"] == "tutorialComplete" && !User["tutorial"].Values<string>().Contains((string)a["value"])) {
-                    ((JArray)User["tutorial"]).Add(a["value"]);
+                if ((string)body["key"] == "tutorialComplete" && !User["tutorial"].Values<string>().Contains((string)body["value"])) {
+                    ((JArray)User["tutorial"]).Add(body["value"]);
                 }
                 return Ok(null, "user");
             case "BuySkinItem": {
-                var skin = (string)a["skinType"];
+                var skin = (string)body["skinType"];
                 if (!Pay((int)Con["skinItems"][skin]["coin"])) {
                     return Error("shop.notEnoughCoins");
                 }
@@ -96,7 +96,7 @@ namespace GameServer {
                 return Ok(null, "user");
             }
             case "ActivateSkinItem": {
-                var skin = (string)a["skinType"];
+                var skin = (string)body["skinType"];
                 var owned = (JObject)User["skinItems"];
                 if (owned[skin] == null) {
                     return Error("shop.skinNotBought");
@@ -108,12 +108,12 @@ namespace GameServer {
                 return Ok(null, "user");
             }
             case "RecruitUnits":
-                return Recruit((string)a["unitClass"]["clazz"], (int)a["count"], 0);
+                return Recruit((string)body["unitClass"]["clazz"], (int)body["count"], 0);
             case "BuyAndStartUnits":
-                return Recruit((string)a["unitClass"]["clazz"], (int)a["count"], (int)a["coins"]);
+                return Recruit((string)body["unitClass"]["clazz"], (int)body["count"], (int)body["coins"]);
             case "FinishNext": {
                 var recruits = (JArray)Town["recruits"];
-                var next = recruits.FirstOrDefault(r => (int)r["nextID"] == (int)a["nextID"]);
+                var next = recruits.FirstOrDefault(r => (int)r["nextID"] == (int)body["nextID"]);
                 if (next == null) {
                     return Error("recruit.notFound");
                 }
@@ -126,7 +126,7 @@ namespace GameServer {
             }
             case "ClaimAdventCalendarReward": {
                 var doors = (JObject)User["adventCalendarEvent"]["doors"];
-                var day = (string)a["day"];
+                var day = (string)body["day"];
                 if ((string)doors[day] != "UNLOCKED") {
                     return Error("advent.doorLocked");
                 }
@@ -136,11 +136,11 @@ namespace GameServer {
             case "ClaimEasterReward":
                 return Claim((JObject)User["easterEvent"], "eggs");
             case "ClaimHalloweenReward": {
-                var key = (string)a["rewardKey"];
+                var key = (string)body["rewardKey"];
                 return Claim((JObject)User["halloweenEvent"], key == "halloweenBat" ? "bats" : key == "halloweenPumpkin" ? "pumpkins" : "spiders");
             }
             case "GetGroupWarInfo": {
-                var info = state["groupWarInfos"][(string)a["warID"]];
+                var info = state["groupWarInfos"][(string)body["warID"]];
                 if (info == null) {
                     return Error("groupWar.notFound");
                 }
